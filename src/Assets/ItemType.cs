@@ -1,0 +1,9 @@
+public enum BulletType
+{
+    Physics,Spell
+}
+
+public enum ItemType
+{
+    Weapon,Armor
+}

@@ -1,0 +1,5 @@
+using UnityEngine;
+
+public interface LevelObject {
+	int Level{set;get;}
+}

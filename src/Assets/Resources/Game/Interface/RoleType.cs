@@ -1,0 +1,13 @@
+using UnityEngine;
+
+public enum RoleState {
+	Moving,
+	Standing,
+	Casting,
+	Break,
+	Dizzying,
+	Death,
+	Reviving,
+	Jump,
+	BeKnock
+}

@@ -1,0 +1,7 @@
+using UnityEngine;
+
+public interface LevelBuilderExtener {
+	void OnAwake();
+	void OnUpdate();
+	void OnMoveBound();
+}

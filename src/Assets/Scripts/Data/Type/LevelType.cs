@@ -1,0 +1,6 @@
+public enum LevelType
+{
+	Defense,
+	Offense,
+	Boss
+}

@@ -1,0 +1,6 @@
+public enum MonsterType {
+	Normal,
+	Elite,
+	Boss,
+	SmallBoss
+}

@@ -1,0 +1,6 @@
+public enum TriggerType
+{
+	Lag,
+	InstantOnce,
+	InstantMulti
+}

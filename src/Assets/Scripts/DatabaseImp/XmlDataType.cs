@@ -1,0 +1,9 @@
+public enum XmlDataType {
+	PlayerData,
+	LevelData,
+	WaveData,
+	MonsterData,
+	SkillData,
+	ItemData,
+	StrengThenData
+}

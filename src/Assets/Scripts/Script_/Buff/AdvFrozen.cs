@@ -1,0 +1,64 @@
+using UnityEngine;
+
+public class AdvFrozen : DeBuff, AttriModifier, CurrentAttriModifier
+{
+	public override void Init()
+	{
+		base.Init();
+	}
+	
+	public override void Init(float duration, Role from)
+	{
+		base.Init(duration, from);
+	}
+	
+	protected override void Update()
+	{
+		base.Update();
+	}
+	
+	public float CurrentAttPowerMod(float origin)
+	{
+		return origin;
+	}
+	
+	public float CurrentArmorMod(float origin)
+	{
+		return origin;
+	}
+	
+	public float CurrentMaxHpMod(float origin)
+	{
+		return origin;
+	}
+	
+	public float CurrentMaxMpMod(float origin)
+	{
+		return origin;
+	}
+	
+	public float CurrentMpRegenMod(float origin)
+	{
+		return origin;
+	}
+	
+	public float CurrentDogeRateMod(float origin)
+	{
+		return origin;
+	}
+	
+	public float CurrentAttSpeedMod(float origin)
+	{
+		return origin;
+	}
+	
+	public float CurrentSpeedMod(float origin)
+	{
+		return 0.5f * origin;
+	}
+	
+	public float CurrentCriticalRateMod(float origin)
+	{
+		return origin;
+	}
+}
