@@ -1,4 +1,4 @@
 public enum DamageType
 {
-    Buff,Skill
+    Buff,Skill,Normal,NONE
 }

@@ -134,7 +134,7 @@ public class GameCameraController : MonoBehaviour
 		#endregion
 	
 		#region 摄像机 震屏startShake  传入震动您所需要的值  白光闪 和 时间
-		public void Shake (int x, int y, float time, bool whitGlint)
+		public void Shake (int x, int y, float time, bool whitGlint = false)
 		{
 			
 				if (cameraShakeing == false) {
@@ -142,7 +142,7 @@ public class GameCameraController : MonoBehaviour
 						shakeDelyTime = 0.15f;
 						this.whitGlint = whitGlint;
 			
-						if (GlobalManager.playerScript.FaceDir == FaceDir.left) {
+						if (GlobalManager.playerScript.FaceDir == Size.Left) {
 								x = x * -1;
 						}
 			

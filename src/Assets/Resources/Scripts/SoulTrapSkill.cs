@@ -131,6 +131,6 @@ public class SoulTrapSkill : MagicSkill, RoleListener
     protected override void SetUpTrap()
     {
         trap.TriggerType = TriggerType.InstantMulti;
-        trap.SkillHittedEvent += new SkillHittedEventHandler(new SoulTrapSkillEffect().OnHit);
+        trap.SkillHittedEvent += new AnimTriggerSkill.SkillHittedEventHandler(new SoulTrapSkillEffect().OnHit);
     }
 }

@@ -851,7 +851,7 @@ public class LevelBuilder : MonoBehaviour
             case "AomorReflectSkill":
                 {
                     AomorReflectSkill aomorReflectSkill = roleGO.AddComponent<AomorReflectSkill>();
-                    aomorReflectSkill.Init(role, skillData.mpCost, skillData.mpCost);
+                    aomorReflectSkill.Init(role, skillData.mpCost, skillData.coldDown);
                     role.ListSkill.Add(aomorReflectSkill);
                 }
                 break;
@@ -859,7 +859,7 @@ public class LevelBuilder : MonoBehaviour
             case "ArmorFrenzySkill":
                 {
                     ArmorFrenzySkill ArmorFrenzySkill = roleGO.AddComponent<ArmorFrenzySkill>();
-                    ArmorFrenzySkill.Init(role, skillData.mpCost, skillData.mpCost);
+                    ArmorFrenzySkill.Init(role, skillData.mpCost, skillData.coldDown);
                     role.ListSkill.Add(ArmorFrenzySkill);
                 }
                 break;

@@ -1,5 +1,5 @@
 public enum WaveType
 {
-	Rand,
+	Random,
 	Specific,
 }

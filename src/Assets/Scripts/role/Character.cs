@@ -245,7 +245,7 @@ public class Character : Role, RoleListener
     }
 
     //角色根据给定移动方向位移
-    public override void Move(Role.Size dir)
+    public override void Move(Size dir)
     {
         //根据角色位移方向施加效果
         if (dir != FaceDir && IsCasting && CastingSkill.SkillCoverLevel < 1)
@@ -257,7 +257,7 @@ public class Character : Role, RoleListener
     }
 
     //角色根据输入方向被击飞（击退距离与方向由具体功能确定）
-    public override void BeKnock(Role.Size knockDir, float powerX, float powerY)
+    public override void BeKnock(Size knockDir, float powerX, float powerY)
     {
         base.BeKnock(knockDir, powerX, powerY);
     }
@@ -328,17 +328,17 @@ public class Character : Role, RoleListener
 
     // ------------------------------ Player Listener ------------------------------------------
 
-    public virtual void OnRoleMove(Role.Size dir)
+    public virtual void OnRoleMove(Size dir)
     {
 
     }
 
-    public virtual void OnRoleStand(Role.Size dir)
+    public virtual void OnRoleStand(Size dir)
     {
 
     }
 
-    public virtual void OnRoleTurn(Role.Size dir)
+    public virtual void OnRoleTurn(Size dir)
     {
 
     }

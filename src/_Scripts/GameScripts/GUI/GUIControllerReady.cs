@@ -523,7 +523,7 @@ public class GUIControllerReady : MonoBehaviour, GUIContentUpdater
 	
 	void StartGame()
 	{
-		if (LevelRunning.SceneID == StageNumber.Tutorial && LevelRunning.LevelID == "001")
+		if (LevelRunning.SceneID == LevelBuilder.Scenes.Scene1 && LevelRunning.LevelID == "001")
 		{
 			GlobalManager.LastSceneName = Application.loadedLevelName;
 			Application.LoadLevel("Comic");

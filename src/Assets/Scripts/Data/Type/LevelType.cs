@@ -1,6 +1,6 @@
 public enum LevelType
 {
-	Defense,
+	SindeScene,
 	Offense,
 	Boss
 }

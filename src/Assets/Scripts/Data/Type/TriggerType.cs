@@ -1,6 +1,6 @@
 public enum TriggerType
 {
-	Lag,
+	AfterCollide,
 	InstantOnce,
 	InstantMulti
 }
