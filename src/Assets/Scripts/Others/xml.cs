@@ -5,7 +5,7 @@ public class xml : MonoBehaviour {
 	DataManageSystem dms = GlobalManager.dataManageSystemScript;
 	// Use this for initialization
 	void Start () {
-		dms.DB_LoadFile(string.Empty, "PlayerData.xml", "Sheet1", XmlDataType.PlayerData);
+		StartCoroutine(dms.DB_LoadFile(string.Empty, "PlayerData.xml", "Sheet1", XmlDataType.PlayerData));
 		PlayerData playerdata = dms.DB_GetPlayerDataFromPrefs("001");
 		Debug.Log(playerdata.agility);
 		playerdata.strength = 55;
