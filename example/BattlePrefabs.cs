@@ -31,7 +31,7 @@ public static class BattlePrefabs
         Prefab(Dir + "prbTowerGO", go =>
         {
             go.transform.position = new Vector3(BattleScenes.TowerX, BattleScenes.GroundY, 0);
-            Body(go, "Tower", 100, 500); // narrow: a ranged monster in range of it has come in past the wall
+            Body(go, "Tower", 100, 500); // narrow, so a ranged monster that has it in range stands inside the walls
         });
         for (int i = 1; i <= 5; i++) Prefab(Dir + "prbTowerBA" + i.ToString("D2"), TowerBA);
 
@@ -52,7 +52,12 @@ public static class BattlePrefabs
 
         // effects played once by BoneAnimEffectEmitter (prbMonsterEffect also hosts the boss traps)
         Effect("prbAttackHitEffect", "heroHitted", "monsterHitted", "towerhitted", "baoji", "explosion", "LV1BOSS", "LV1Remote", "LV5Remote");
-        Effect("prbOtherAnimation", "flash");
+        Prefab(Dir + "prbOtherAnimation", go =>
+        {
+            var ba = Anim(go, "flash");
+            ba.AddClip("Tombstone", 1f, WrapMode.Loop); // stays on a reviving monster until it revives
+            ba.AddClip("fire", 1f, WrapMode.Loop);      // the burning tower keeps burning
+        });
         Effect("prbHeroEffect", "relive");
         Effect("prbHeroSkillEffect", "skill02_00", "skill02_01", "skill02_02");
         foreach (var lv in new[] { 1, 2, 4, 5 }) Effect("prbHeroSkillEffect_01_lv" + lv, "skill01");
@@ -107,7 +112,7 @@ public static class BattlePrefabs
         foreach (var s in Sounds().Distinct().Where(s => !MenuScenes.Sounds.Contains(s))) Asset<AudioClip>("SoundClips/" + s);
     }
 
-    /// <summary>Sound names the fight asks AudioManager for (Character.SetupAllSound keys, buffs, traps) beyond the menus' list.</summary>
+    /// <summary>Sound names the roles' sound tables name (Character.SetupAllSound), beyond the menus' list.</summary>
     static IEnumerable<string> Sounds()
     {
         foreach (var who in MonsterAnims.Where(a => !a.EndsWith("BOSS")).Append("BOSS"))
@@ -225,12 +230,12 @@ public static class BattlePrefabs
     {
         var ba = RoleClips(go, boss);
         // one swing for every kind: melee hits with the bone, ranged ones fire at remote_fire, magic ones drop a trap at magic_fire
-        AttackClip(ba, ("remote_fire", 0.3f), ("magic_fire", 0.3f));
+        AttackClip(ba, ("remote_fire", 0.2f), ("magic_fire", 0.2f));
         // boss skills (ManaSuck skill00, AdvReflect/SoulTrap skill01, ImpactWave/Thunderbolt skill02, IcyWind skill03, ThunderClap skill)
         ba.AddClip("skill00", SkillLength, WrapMode.Once, ("before_collide", 0f), ("after_collide", 0.5f), ("skill00_end", SkillLength));
-        ba.AddClip("skill01", SkillLength, WrapMode.Once, ("magic_fire", 0.4f), ("skill01_end", SkillLength));
+        ba.AddClip("skill01", SkillLength, WrapMode.Once, ("magic_fire", 0.1f), ("skill01_end", SkillLength));
         ba.AddClip("skill02", SkillLength, WrapMode.Once, ("before_collide", 0f), ("skill02_effect", 0.2f), ("after_collide", 0.5f), ("skill02_end", SkillLength));
-        ba.AddClip("skill03", SkillLength, WrapMode.Once, ("magic_fire", 0.4f), ("skill03_end", SkillLength));
+        ba.AddClip("skill03", SkillLength, WrapMode.Once, ("magic_fire", 0.1f), ("skill03_end", SkillLength));
         ba.AddClip("skill", SkillLength, WrapMode.Once, ("before_collide", 0f), ("skill_effect", 0.2f), ("after_collide", 0.5f), ("skill_end", SkillLength));
         Bone(go, new Vector3(-130, 110, 0), new Vector3(260, 220, 400));
     }
@@ -247,15 +252,7 @@ public static class BattlePrefabs
 
     static void Effect(string name, params string[] clips)
     {
-        Prefab(Dir + name, go =>
-        {
-            var ba = Anim(go, clips);
-            if (name == "prbOtherAnimation")
-            {
-                ba.AddClip("Tombstone", 1f, WrapMode.Loop); // stays on a reviving monster until it revives
-                ba.AddClip("fire", 1f, WrapMode.Loop);      // the burning tower keeps burning
-            }
-        });
+        Prefab(Dir + name, go => Anim(go, clips));
     }
 
     /// <summary>Thorns and animal traps: idle clip "&lt;clip&gt;_0", the snap "&lt;clip&gt;" (each role hit once), a root trigger that

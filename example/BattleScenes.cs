@@ -212,14 +212,15 @@ public static class BattleScenes
         hud.btnSoundBg = Make("Background", Button("ButtonSound", hud.PauseGO)).AddComponent<UISprite>();
         hud.Soundlabel = Label("Soundlabel", hud.PauseGO);
         hud.btnShockBg = Make("Background", Button("ButtonShock", hud.PauseGO)).AddComponent<UISprite>();
-        Button("ButtonResume", hud.PauseGO); // closeWindow(this button): hides Pause
-        Button("ButtonRestart", hud.PauseGO);
-        Button("ButtonQuit", hud.PauseGO);
+        Label("LabelPause", hud.PauseGO).text = "暂停";
+        Button("ButtonResume", hud.PauseGO, "继续"); // closeWindow(this button): hides Pause
+        Button("ButtonRestart", hud.PauseGO, "重新开始");
+        Button("ButtonQuit", hud.PauseGO, "退出");
         hud.PauseGO.SetActive(false);
         hud.LoseGO = Make("Lose", hud.panelCenter);
         Label("LabelLose", hud.LoseGO).text = "失败";
-        Button("ButtonRestart", hud.LoseGO);
-        Button("ButtonBack", hud.LoseGO);
+        Button("ButtonRestart", hud.LoseGO, "重新开始");
+        Button("ButtonBack", hud.LoseGO, "返回");
         hud.LoseGO.SetActive(false);
         var message = Make("GUIMessage", hud.panelCenter);
         Label("LabelMessage", message).gameObject.SetActive(false);
@@ -238,11 +239,12 @@ public static class BattleScenes
         Make("Icon", gain).AddComponent<UISprite>();
         Label("LabelGain", gain);
         gain.SetActive(false);
-        Button("ButtonContinue", win); // sends ButtonWinContinue
+        Label("LabelWin", win).text = "胜利";
+        Button("ButtonContinue", win, "继续"); // sends ButtonWinContinue
         var buttons = Make("Buttons", win);
-        Button("NextLevel", buttons);
-        Button("Restart", buttons);
-        Button("Back", buttons);
+        Button("NextLevel", buttons, "下一关");
+        Button("Restart", buttons, "重新开始");
+        Button("Back", buttons, "返回");
         buttons.SetActive(false);
         hud.guiLevelWin = win.AddComponent<GUILevelWin>();
         hud.WinGO = win;
@@ -250,7 +252,9 @@ public static class BattleScenes
 
         hud.ShareGO = Hidden("Share", anchor);
         hud.RMBContinueGO = Hidden("RMBContinue", anchor); // ButtonRMBContinue (200 diamonds) or CloseRMBContinueWin
+        Label("LabelRMBContinue", hud.RMBContinueGO).text = "200钻石继续挑战？";
         hud.ChargeCallGO = Hidden("ChargeCall", anchor);   // CloseChargeCall or OpenShop
+        Label("LabelChargeCall", hud.ChargeCallGO).text = "钻石不足";
         hud.PanelShop = Hidden("PanelShop", anchor);       // PayPoint1..9, CloseShop
         hud.PanelChannel = Hidden("PanelChannel", anchor);
         hud.FirstChargeGO = Hidden("FirstCharge", anchor);
@@ -284,10 +288,11 @@ public static class BattleScenes
         return label;
     }
 
-    static GameObject Button(string name, GameObject parent)
+    static GameObject Button(string name, GameObject parent, string text = null)
     {
         var go = Make(name, parent);
         go.AddComponent<UIButton>();
+        if (text != null) Label("Label", go).text = text;
         return go;
     }
 

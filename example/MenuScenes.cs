@@ -140,6 +140,7 @@ public static class MenuScenes
         var equipmentBox = equipment.AddComponent<UICheckbox>();
         equipmentBox.eventReceiver = gui;
         equipmentBox.functionName = "CheckboxEquipment";
+        ability.radioButtonRoot = equipmentBox.radioButtonRoot = anchor.transform; // the two tabs
         Make("Button_fight", anchor).AddComponent<UIButton>();
         Make("ButtonBack", anchor).AddComponent<UIButton>();
 

@@ -38,6 +38,12 @@ public static class GameHost
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         QuitTyped = false;
         Host.Reset();
+        // a new player process starts with the game's static state at its defaults (matters when Boot runs again in one process)
+        GlobalManager.LastSceneName = null;
+        GlobalManager.loadName = null;
+        LevelRunning.SceneID = LevelBuilder.Scenes.Scene1;
+        LevelRunning.LevelID = "001";
+        Constant.gameSpeed = 1f;
         Host.DataPath = Path.Combine(FindRepo(), "src", "Assets").Replace('\\', '/');
         Host.PrefsPath = prefsPath;
         MenuScenes.Register();

@@ -38,6 +38,7 @@ public class UICheckbox : MonoBehaviour
 {
     public GameObject eventReceiver;
     public string functionName = "OnActivate";
+    public Transform radioButtonRoot; // a radio group (tabs): checking one unchecks the others; a checked one cannot be unchecked
     bool mChecked;
 
     // Tells eventReceiver only when the value changes (not at Start).
@@ -46,11 +47,19 @@ public class UICheckbox : MonoBehaviour
         get { return mChecked; }
         set
         {
-            if (mChecked == value) return;
-            mChecked = value;
-            if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
-                eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
+            if (mChecked == value || (radioButtonRoot != null && !value)) return;
+            if (radioButtonRoot != null)
+                foreach (var cb in radioButtonRoot.GetComponentsInChildren<UICheckbox>(true))
+                    if (cb != this && cb.radioButtonRoot == radioButtonRoot && cb.mChecked) cb.Set(false);
+            Set(value);
         }
+    }
+
+    void Set(bool value)
+    {
+        mChecked = value;
+        if (eventReceiver != null && !string.IsNullOrEmpty(functionName))
+            eventReceiver.SendMessage(functionName, mChecked, SendMessageOptions.DontRequireReceiver);
     }
 
     // A tap on the checkbox (NGUI's OnClick): the host delivers it with `send <checkbox> OnClick`.

@@ -47,7 +47,7 @@ public static class Constant
 
     #endregion
 
-    //a new player: no upgrades, no gear, no skills, 3 free auto fights, only the first level of the first map open
+    //a new player: no upgrades, no gear, only the roll (skill 001), 3 free auto fights, only the first level of the first map open
     public static readonly PlayerInitDataT PlayerInitData = new PlayerInitDataT
     {
         strength = "0",
@@ -67,7 +67,7 @@ public static class Constant
         gold = "0",
         diamond = "0",
         level = "New" + string.Concat(System.Linq.Enumerable.Repeat(",Lock", 49)),
-        skill = "-1",
+        skill = "001",
         autoFightNum = 3
     };
 
