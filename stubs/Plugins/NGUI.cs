@@ -70,6 +70,9 @@ public class UISlider : MonoBehaviour
 {
     float mValue = 1f;
     public float sliderValue { get { return mValue; } set { mValue = Math.Clamp(value, 0f, 1f); } }
+
+    // Stand-in only: dragging the thumb to a position (0..1), what the console host's `send <slider> OnDrag 0.9` does.
+    void OnDrag(float position) { sliderValue = position; }
 }
 
 public class UIPanel : MonoBehaviour

@@ -30,6 +30,34 @@ static class TestGame
         for (int i = 0; i < n; i++) Host.Frame();
     }
 
+    /// <summary>
+    /// Boots with the tutorials and the practice level done, then opens a level the way the ready screen's StartGame
+    /// does (through "Loading"); `setup` may change the saved player first. Returns the prefs file.
+    /// </summary>
+    public static string StartLevel(LevelBuilder.Scenes scene, string levelId, System.Action<PlayerData> setup = null)
+    {
+        string prefs = Boot();
+        Constant.IsFinishPracticeLevel = true;
+        Constant.IsFinishTeach01 = true;
+        Constant.IsFinishTeach02 = true;
+        Constant.IsFinishTeach03 = true;
+        Constant.IsFinishTeach04 = true;
+        if (setup != null)
+        {
+            var data = GlobalManager.dataManageSystemScript.DB_GetPlayerDataFromPrefs(GlobalManager.playerId);
+            setup(data);
+            GlobalManager.dataManageSystemScript.DB_SetPlayerDataToPrefs(data, GlobalManager.playerId);
+        }
+        LevelRunning.SceneID = scene;
+        LevelRunning.LevelID = levelId;
+        GlobalManager.LastSceneName = "ready";
+        GlobalManager.loadName = scene.ToString();
+        Application.LoadLevel("Loading");
+        Frames(3);
+        Assert.Equal(scene.ToString(), Application.loadedLevelName);
+        return prefs;
+    }
+
     public static GameObject Find(string path)
     {
         return GameHost.FindObject(path);
