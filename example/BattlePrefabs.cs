@@ -266,10 +266,12 @@ public static class BattlePrefabs
         Bone(go, new Vector3(0, 60, 0), new Vector3(160, 120, 400));
     }
 
-    /// <summary>The story panel shown at the start of each map's first level and after its boss.</summary>
+    /// <summary>The story panel shown at the start of each map's first level and after its boss: plotHelper on a child
+    /// (it destroys its parent, as teachHelper does); btnContinue sends plotContinue.</summary>
     static void PanelPlot(GameObject root)
     {
-        Make("LabelPlot", root).AddComponent<UILabel>().text = "...";
-        Make("btnContinue", root).AddComponent<UIButton>();
+        var panel = Make("PanelPlot", root);
+        panel.AddComponent<plotHelper>().LabelPlot = Make("LabelPlot", panel).AddComponent<UILabel>();
+        Make("btnContinue", panel).AddComponent<UIButton>();
     }
 }

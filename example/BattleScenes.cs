@@ -102,7 +102,7 @@ public static class BattleScenes
 
         var builder = Make("LevelBuilder", null, "LevelBuilder").AddComponent<LevelBuilder>();
         builder.scene = scene;
-        builder.length = 4; // ground tiles for the three screens of an offense level
+        builder.length = (int)(3 * w / 1280) + 1; // 1280-wide ground tiles for the three screens of an offense level
         builder.groundElem = new Transform[3];
         for (int i = 0; i < 3; i++) builder.groundElem[i] = ((GameObject)Resources.Load(GroundTile + i)).transform;
         builder.timeOf = LevelBuilder.TimeOf.Auto;

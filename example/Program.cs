@@ -13,7 +13,7 @@ using UnityEngine;
 public static class GameHost
 {
     public const string BootScene = "Boot";
-    public const string Usage = "commands: frames N | send <object path> <Method> [true|false|number|@<object path>|text] | key <KeyCode> | labels | quit";
+    public const string Usage = "commands: frames N | send <object path> <Method> [true|false|number|@<object path>|text] | key <KeyCode> | add <object path> <Script> | labels | quit";
 
     /// <summary>Set by the `quit` command.</summary>
     public static bool QuitTyped { get; private set; }
@@ -86,6 +86,9 @@ public static class GameHost
                     Host.PressKey(key);
                     Host.Frame();
                     return "pressed " + key + ", scene " + Application.loadedLevelName;
+                case "add":
+                    if (words.Count != 3) break;
+                    return Add(words[1], words[2]);
                 case "labels":
                     return Labels();
                 case "quit":
@@ -119,6 +122,17 @@ public static class GameHost
             go.SendMessage(method, value);
         }
         return "sent " + method + " to " + PathOf(go) + (go.activeInHierarchy ? "" : " (inactive: Unity delivers nothing)");
+    }
+
+    /// <summary>What putting a script on an object in the editor does: AddComponent by the game's type name, its object fields given placeholders.</summary>
+    public static string Add(string path, string script)
+    {
+        var go = FindObject(path);
+        if (go == null) return "no object " + path;
+        var type = typeof(LevelBuilder).Assembly.GetType(script);
+        if (type == null || !typeof(MonoBehaviour).IsAssignableFrom(type)) return "no script " + script;
+        SceneKit.Fill(SceneKit.Add(go, type));
+        return "added " + script + " to " + PathOf(go);
     }
 
     static object ParseArg(string arg)

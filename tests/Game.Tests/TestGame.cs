@@ -30,6 +30,13 @@ static class TestGame
         for (int i = 0; i < n; i++) Host.Frame();
     }
 
+    /// <summary>Runs frames until `done` holds, at most `max` frames; returns whether it holds.</summary>
+    public static bool Until(System.Func<bool> done, int max = 3600)
+    {
+        for (int i = 0; i < max && !done(); i++) Host.Frame();
+        return done();
+    }
+
     /// <summary>
     /// Boots with the tutorials and the practice level done, then opens a level the way the ready screen's StartGame
     /// does (through "Loading"); `setup` may change the saved player first. Returns the prefs file.

@@ -12,7 +12,7 @@ public static class Constant
 
     public const int maxMonsterCountInScene = 10;       //no new spawn while this many monsters are alive
     public const float attackModelTime = 60f;           //time limit of one offense screen when WaveTime is -1
-    public const float attackModelWidth = 1280f;        //width of one offense screen
+    public const float attackModelWidth = 2560f;        //width of one offense screen (two camera widths: the camera follows the hero)
     public const float viewRange = 600f;                //a monster keeps the hero as target within this distance
     public const float bottomBound = 100f;              //a role below this height dies (under the ground line at 240)
     public const float bulletLiveTime = 3f;             //a bullet returns to the pool after this time

@@ -36,7 +36,7 @@ public class AdvReflect : Buff, RoleListener
     /// <param name="damageEvent"></param>
 	public void OnRoleApplyDamage (DamageEvent damageEvent)
 	{
-        if (damageEvent.damageType == DamageType.Normal)
+        if (damageEvent.damageType == DamageType.Normal || damageEvent.damageType == DamageType.Buff)
             return;
         if (role.gameObject.tag == "Player")
         {

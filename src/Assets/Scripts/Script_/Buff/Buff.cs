@@ -1,3 +1,4 @@
+using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -9,6 +10,7 @@ public class Buff : MonoBehaviour
 	protected Role from;
 	private float duration;
 	private float timePass;
+	private List<Buff> roleBuffs;
 
 	public float Duration
 	{
@@ -18,6 +20,7 @@ public class Buff : MonoBehaviour
 	public virtual void Init()
 	{
 		role = GetComponent<Role>();
+		roleBuffs = role.Buffs;
 		timePass = 0;
 	}
 
@@ -50,6 +53,15 @@ public class Buff : MonoBehaviour
 
 	protected virtual void Update()
 	{
+		//角色重新初始化（从对象池出生、复活）会换一个 buff 列表：永久 buff 是天生的，登记到新列表，以后还能被移除
+		if (role.Buffs != roleBuffs)
+		{
+			roleBuffs = role.Buffs;
+			if (duration == -1)
+			{
+				roleBuffs.Add(this);
+			}
+		}
 		if (duration == -1)
 		{
 			return;

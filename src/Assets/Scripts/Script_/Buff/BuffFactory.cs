@@ -7,7 +7,7 @@ public static class BuffFactory
 {
 	public static void AddBuffToRole<T>(Role role, float duration, Role from = null) where T : Buff
 	{
-		if (IsImmune<T>(role))
+		if (IsImmune<T>(role, from))
 		{
 			return;
 		}
@@ -20,10 +20,11 @@ public static class BuffFactory
 		role.AddBuff<T>(duration, from);
 	}
 
-	private static bool IsImmune<T>(Role role) where T : Buff
+	private static bool IsImmune<T>(Role role, Role from) where T : Buff
 	{
 		System.Type type = typeof(T);
-		if (typeof(DeBuff).IsAssignableFrom(type) && role.GetComponent<DeBuffImmune>() != null)
+		//DeBuffImmune（避难所）挡住敌人施加的 DeBuff；没有施放者的（调试键 T 的眩晕）照样添加
+		if (typeof(DeBuff).IsAssignableFrom(type) && from != null && role.GetComponent<DeBuffImmune>() != null)
 		{
 			return true;
 		}

@@ -1,7 +1,7 @@
 using UnityEngine;
 
 /// <summary>
-/// 免疫一切 DeBuff：BuffFactory 拒绝添加。
+/// 免疫敌人施加的一切 DeBuff：BuffFactory 拒绝添加（没有施放者的调试眩晕除外）。
 /// </summary>
 public class DeBuffImmune : Buff
 {
