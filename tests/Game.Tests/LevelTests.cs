@@ -2,6 +2,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 using Scenes = LevelBuilder.Scenes;
 
 /// <summary>A level played in the host: its build, the fight, winning, losing and the HUD, and the rules they rest on.</summary>
@@ -10,12 +11,9 @@ public class LevelTests
     static Player Hero { get { return GlobalManager.playerScript; } }
     static Tower Tower { get { return GlobalManager.towerScript; } }
     static LevelBuilder Builder { get { return GlobalManager.levelBuilderScript; } }
-    static PlayerData Saved() { return GlobalManager.dataManageSystemScript.DB_GetPlayerDataFromPrefs(GlobalManager.playerId); }
     static List<Monster> Live() { return GlobalManager.monsterParentGO.GetComponentsInChildren<Monster>().ToList(); }
     static int Pooled(string name) { return GlobalManager.gamePoolScript.transform.Cast<Transform>().Count(t => t.name == name && !t.gameObject.activeSelf); }
     static float X(Component c) { return c.transform.position.x; }
-    static bool Shown(string path) { return TestGame.Find(path).activeInHierarchy; }
-    static string Text(string path) { return TestGame.Find(path).GetComponent<UILabel>().text; }
     static string Bgm() { return GameObject.Find("audioListener_BGM").transform.FindChild("SGBGM0").GetComponent<AudioSource>().clip.name; }
     static void Kill(Role r) { r.ApplyDamage(new DamageEvent(float.PositiveInfinity, null, DamageType.Buff)); }
     static UILabel LastNumber() { return Host.SceneObjects.Last(o => o.name == "HitNumber").GetComponent<UILabel>(); }

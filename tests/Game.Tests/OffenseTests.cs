@@ -4,6 +4,7 @@ using System.IO;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 using Scenes = LevelBuilder.Scenes;
 
 /// <summary>Offense levels, chapter hazards, HUD controls, in-level tutorials and plot, debug keys and developer scripts.</summary>
@@ -14,8 +15,6 @@ public class OffenseTests
     static LevelBuilder Builder { get { return GlobalManager.levelBuilderScript; } }
     static float X(string name) { return TestGame.Find(name).transform.position.x; }
     static float X(Component c) { return c.transform.position.x; }
-    static bool Shown(string path) { return TestGame.Find(path).activeInHierarchy; }
-    static string Text(string path) { return TestGame.Find(path).GetComponent<UILabel>().text; }
     static Monster[] Live() { return GlobalManager.monsterParentGO.GetComponentsInChildren<Monster>(); }
     static void Tap(string what) { Assert.StartsWith("sent", TestGame.Run("send " + what)); TestGame.Frames(1); }
 
@@ -45,16 +44,6 @@ public class OffenseTests
         }
         Assert.Equal(steps, texts.Count);
         Assert.True(TestGame.Find("PanelTeach") == null && Time.timeScale == 1);
-    }
-
-    /// <summary>The console output of `act`.</summary>
-    static string Log(Action act)
-    {
-        var old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { act(); } finally { Console.SetOut(old); }
-        return log.ToString();
     }
 
     [Fact]

@@ -3,13 +3,12 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>The ready screen (upgrades, items, fight, back), the comic and the two ready-screen tutorials, driven by taps.</summary>
 public class ReadyTests
 {
     static DataManageSystem Data { get { return GlobalManager.dataManageSystemScript; } }
-
-    static PlayerData Saved() { return Data.DB_GetPlayerDataFromPrefs("001"); }
 
     /// <summary>A player past the practice level, changed by `change` and saved; then the game is started anew on that progress.</summary>
     static string Player(Action<PlayerData> change)
@@ -43,8 +42,6 @@ public class ReadyTests
         TestGame.Frames(1);
     }
 
-    static string Text(string path) { return TestGame.Find(path).GetComponent<UILabel>().text; }
-    static bool Active(string path) { return TestGame.Find(path).activeInHierarchy; }
     static bool Enabled(string button) { return TestGame.Find(button).GetComponent<UIButton>().isEnabled; }
 
     [Fact]
@@ -122,27 +119,27 @@ public class ReadyTests
                       p.unLockItemIDs = new List<string> { "001", "011" }; });
         Ready("03");
         Tap("CheckboxEquipment OnClick");
-        Assert.True(Active("PanelEquipment"));
-        Assert.False(Active("PanelEnhance"));
+        Assert.True(Shown("PanelEquipment"));
+        Assert.False(Shown("PanelEnhance"));
         Tap("Item011 OnClick");
         Assert.Equal("皮甲", Text("ItemInfo/LabelName"));
         Assert.Equal(5f / 45f, TestGame.Find("SliderArmor").GetComponent<UISlider>().sliderValue, 3);
         Assert.Equal("60", Text("ItemBuyGold/LabelCost"));
-        Assert.False(Active("ItemBuyDiamond")); // not sold for diamonds
+        Assert.False(Shown("ItemBuyDiamond")); // not sold for diamonds
 
         Tap("GUI ButtonBuyItem @ButtonBuyItemGold");
         Assert.Equal("40", Text("Label_coin"));
         Assert.False(TestGame.Find("Item011/UnBought").activeSelf);
         Assert.Contains("011", Saved().itemIDs);
-        Assert.True(Active("Button_equip"));
+        Assert.True(Shown("Button_equip"));
         Tap("GUI ButtonEquipItem");
         Assert.Equal("011", Saved().currentItemIDs[0]);
-        Assert.True(Active("ItemEquiped"));
+        Assert.True(Shown("ItemEquiped"));
         Assert.Equal("icon_armor_011", TestGame.Find("CurrentArmor").GetComponent<UISprite>().spriteName);
 
         Tap("CheckboxAbility OnClick");
-        Assert.True(Active("PanelEnhance"));
-        Assert.False(Active("PanelEquipment"));
+        Assert.True(Shown("PanelEnhance"));
+        Assert.False(Shown("PanelEquipment"));
     }
 
     [Fact]
@@ -182,16 +179,16 @@ public class ReadyTests
         Player(p => { Constant.IsFinishTeach01 = true; p.gold = 7; });
         Ready();
         Tap("GUI OpenShop");
-        Assert.True(Active("PanelShop"));
+        Assert.True(Shown("PanelShop"));
         for (int i = 1; i <= 9; i++) Tap("GUI PayPoint" + i);
         Tap("GUI CloseShop");
-        Assert.False(Active("PanelShop"));
+        Assert.False(Shown("PanelShop"));
         Assert.Equal(7, Saved().gold);
         Assert.Equal(0, Saved().diamond);
         Tap("GUI ButtonBack");
         Assert.Equal("MainMenu", Application.loadedLevelName);
-        Assert.True(Active("PanelSelectMap"));
-        Assert.False(Active("PanelCover"));
+        Assert.True(Shown("PanelSelectMap"));
+        Assert.False(Shown("PanelCover"));
     }
 
     [Fact]

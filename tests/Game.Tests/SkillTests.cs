@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 /// <summary>Skills, AI, buffs, orbs and diamond items acting in levels played in the host.</summary>
 public class SkillTests
@@ -17,7 +18,6 @@ public class SkillTests
     static void Soon(Func<bool> done, int frames) { Assert.True(TestGame.Until(done, frames)); }
     static void Level(string id, Action<PlayerData> setup = null) { TestGame.StartLevel(LevelBuilder.Scenes.Scene1, id, setup); }
     static void Cast(string skill, int mp) { int had = Hero.Mp; Tap(skill); Assert.Equal(had - mp, Hero.Mp); }
-    static PlayerData Saved() { return GlobalManager.dataManageSystemScript.DB_GetPlayerDataFromPrefs(GlobalManager.playerId); }
 
     /// <summary>Waits for monster `id` (any for null) to walk in; `clear` kills the others meanwhile (the game's debug kill).</summary>
     static Monster Meet(string id = null, bool clear = false)

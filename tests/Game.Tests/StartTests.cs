@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using UnityEngine;
 using Xunit;
+using static TestGame;
 
 public class StartTests
 {
@@ -30,18 +31,6 @@ public class StartTests
         TestGame.Boot(prefs);
         TestGame.Frames(2);
     }
-
-    /// <summary>What the game writes to the console (Debug.Log) while <paramref name="act"/> runs.</summary>
-    static string Log(Action act)
-    {
-        var old = Console.Out;
-        var log = new StringWriter();
-        Console.SetOut(log);
-        try { act(); } finally { Console.SetOut(old); }
-        return log.ToString();
-    }
-
-    static string Text(string path) => TestGame.Find(path).GetComponent<UILabel>().text;
 
     [Fact]
     public void SoundAndShockSettingsFlipAndSurviveARestart()

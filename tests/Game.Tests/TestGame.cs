@@ -65,6 +65,31 @@ static class TestGame
         return prefs;
     }
 
+    public static string Text(string path)
+    {
+        return Find(path).GetComponent<UILabel>().text;
+    }
+
+    public static bool Shown(string path)
+    {
+        return Find(path).activeInHierarchy;
+    }
+
+    public static PlayerData Saved()
+    {
+        return GlobalManager.dataManageSystemScript.DB_GetPlayerDataFromPrefs(GlobalManager.playerId);
+    }
+
+    /// <summary>What the game writes to the console (Debug.Log) while <paramref name="act"/> runs.</summary>
+    public static string Log(System.Action act)
+    {
+        var old = System.Console.Out;
+        var log = new StringWriter();
+        System.Console.SetOut(log);
+        try { act(); } finally { System.Console.SetOut(old); }
+        return log.ToString();
+    }
+
     public static GameObject Find(string path)
     {
         return GameHost.FindObject(path);
