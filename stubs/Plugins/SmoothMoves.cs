@@ -122,7 +122,7 @@ namespace SmoothMoves
         }
 
         // Moves the clip time by deltaTime * speed and fires the user triggers passed on the way.
-        // Returns false when a listener played or stopped a clip (then the new clip starts next frame).
+        // Returns false when a listener played or stopped a clip (then the new clip starts next frame) or deactivated the object.
         bool Advance(Runtime r, int serial)
         {
             Clip c = r.current;
@@ -157,7 +157,8 @@ namespace SmoothMoves
                 if (tr.time <= lo || tr.time > hi) continue;
                 var ev = new UserTriggerEvent { animationName = c.name, tag = tr.tag, frame = (int)Math.Round(tr.time * FramesPerSecond) };
                 foreach (UserTriggerDelegate d in r.user.ToArray()) d(ev);
-                if (r.serial != serial || !gameObject.activeInHierarchy) return false;
+                if (r.serial != serial) return false;
+                if (!gameObject.activeInHierarchy) { r.playing = false; r.contacts.Clear(); return false; }   // as Unity: a deactivated object's clip is over
             }
             return true;
         }

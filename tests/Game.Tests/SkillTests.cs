@@ -200,6 +200,12 @@ public class SkillTests
         Assert.Equal(1, mage.OrbCode);
         var ours = new Hits(Hero, Tower);
         Soon(() => ours.From(mage), 900);
+        var trap = GlobalManager.gamePoolScript.GetComponentsInChildren<Trap>(true).Single(); // laid again from the pool, it hurts the hero again
+        Soon(() => !trap.gameObject.activeSelf, 300);
+        var onHero = new Hits(Hero);
+        Soon(() => trap.gameObject.activeSelf, 900);
+        Soon(() => !trap.gameObject.activeSelf, 300);
+        Assert.True(onHero.From(mage));
 
         var assassin = Meet("007", true); // AssassinAttack: InvisibleSkill, goes for the tower, shows itself when it strikes
         Assert.True(Has<Invisible>(assassin) && Has<Invincible>(assassin) && assassin.AttackTarget == Tower);
