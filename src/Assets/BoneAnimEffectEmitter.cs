@@ -54,6 +54,8 @@ public static class BoneAnimEffectEmitter
 		UILabel label = number.AddComponent<UILabel>();
 		label.text = text;
 		label.color = color;
+		label.effectStyle = UILabel.Effect.Outline;
+		label.effectColor = outline;
 		number.AddComponent<HitNumber>();
 	}
 

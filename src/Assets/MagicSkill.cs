@@ -27,6 +27,7 @@ public abstract class MagicSkill : AnimSkill
     {
         if (!base.CastSkill()) { return false; }
         this.target = target.position;
+        this.target2 = Vector3.zero;
         return true;
     }
     public virtual bool CastSkill(Transform target,Transform target2)

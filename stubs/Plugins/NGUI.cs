@@ -12,6 +12,9 @@ public class UIWidget : MonoBehaviour
 public class UILabel : UIWidget
 {
     public string text { get; set; }
+    public enum Effect { None, Shadow, Outline }
+    public Effect effectStyle;
+    public Color effectColor;
 }
 
 public class UISprite : UIWidget

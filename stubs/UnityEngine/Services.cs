@@ -11,7 +11,7 @@ namespace UnityEngine
 
     public sealed class Application
     {
-        public static RuntimePlatform platform { get { return RuntimePlatform.LinuxPlayer; } }
+        public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
         public static string dataPath { get { return Host.DataPath; } }
         public static string streamingAssetsPath { get { return Host.DataPath + "/StreamingAssets"; } }
         public static string loadedLevelName { get; internal set; } = "";
@@ -24,6 +24,7 @@ namespace UnityEngine
     public sealed class Time
     {
         public static float deltaTime { get; internal set; }
+        public static float unscaledDeltaTime { get { return 1f / 60f; } }  // the host runs a frame per 1/60 s of real time
         public static float time { get { return (float)Host.time; } }
         public static int frameCount { get { return Host.frameCount; } }
         public static float fixedDeltaTime { get; set; } = 0.02f;

@@ -78,6 +78,9 @@ public class LevelTests
         Assert.Equal(new[] { "920", "2400" }, new[] { Text("LabellHeroHP"), Text("LabelTowerHP") });
         Assert.True(Shown("TowerLife") && Shown("BtnItem02") && Shown("BtnItem03") && Shown("Skill004"));
         Assert.False(Shown("TimeLeft") || Shown("BtnItem04") || Shown("Skill002") || TestGame.Find("LoadingGO"));
+        // a monster its pool has run out of is built anew
+        Assert.True(Builder.SpawnMonsterRealTime("035") && Builder.SpawnMonsterRealTime("035"));
+        Assert.Equal(2, Live().Count(m => m.name == "035"));
     }
 
     [Fact]
@@ -155,8 +158,14 @@ public class LevelTests
     {
         TestGame.StartLevel(Scenes.Scene1, "003", p => p.diamond = 250);
         Assert.True(TestGame.Until(() => { Builder.KillAllMonsterOnScene(); return RoleManager.GetInstance().GetMonsterDeaths().Count > 0; }, 300));
+        Builder.ModifyTimeScaleInPeriod(0f, 0.1f, 10); // a hit's pause lasts 0.1 s of real time (6 frames)
+        TestGame.Frames(5);
+        Assert.Equal(0f, Time.timeScale);
+        TestGame.Frames(2);
+        Assert.Equal(1f, Time.timeScale);
+        Builder.ModifyTimeScaleInPeriod(0f, 0.1f, 10); // and its end does not lift the continue offer's pause
         Builder.LoseImmediately(); // the game's debug way to bring the tower down
-        TestGame.Frames(1);
+        TestGame.Frames(10);
         Assert.True(Time.timeScale == 0 && Shown("RMBContinue"));
         Tap("GUI ButtonRMBContinue");
         Assert.Equal(Tower.MaxHp, Tower.Hp);

@@ -129,6 +129,12 @@ public class OffenseTests
         TestGame.Frames(720);
         Assert.InRange(X(Hero), X("WallRight") - 150, X("WallRight") - 50);
         Assert.Equal(X("WallRight") - 1 - 1280, cam.position.x);
+        // knocked off the wall, the hero flies away from it (only a move into a wall turns back)
+        Tap("GUI reSetMoveJoy");
+        float x = X(Hero);
+        Hero.GetComponent<RolePhysics>().Jump(Size.Left, 300, 300);
+        TestGame.Frames(10);
+        Assert.True(X(Hero) < x - 30);
     }
 
     [Fact]
@@ -252,6 +258,7 @@ public class OffenseTests
         Assert.True(Shown("UI_warning_L"));
         Assert.True(TestGame.Until(() => !Shown("UI_warning_L"), 10)); // 3 s
 
+        Tap("GameSpeed OnClick"); // double speed comes back after the messages
         GlobalManager.guiControllerScript.GUIMessage(new List<string> { "one", "two" }, true);
         TestGame.Frames(2);
         Assert.Equal(new object[] { "one", 0f }, new object[] { Text("LabelMessage"), Time.timeScale });
@@ -260,7 +267,8 @@ public class OffenseTests
         Assert.Equal("two", Text("LabelMessage"));
         Tap("GUI MessageContinue");
         TestGame.Frames(1);
-        Assert.True(!Shown("LabelMessage") && !Shown("GUIMessage/btnContinue") && Time.timeScale == 1);
+        Assert.True(!Shown("LabelMessage") && !Shown("GUIMessage/btnContinue") && Time.timeScale == 2);
+        Tap("GameSpeed OnClick");
     }
 
     [Fact]
@@ -325,7 +333,7 @@ public class OffenseTests
         TestGame.Frames(2);
         TestGame.Run("add GUI test"); // instantiates its prefab once a frame, counting
         var counter = TestGame.Find("GUI").GetComponent<test>();
-        Assert.True(TestGame.Until(() => counter.count == 999, 1100));
+        Assert.True(TestGame.Until(() => counter.count == 1000, 1100));
         Assert.Equal(1000, Host.SceneObjects.Count(o => o.name == counter.prefab.name + "(Clone)"));
 
         TestGame.Run("add GUI xml"); // reads player 001, saves it changed as player 002

@@ -113,7 +113,8 @@ public class SkillTests
     public void ItemsChangeTheHeroTheirSkillsActAndTheHeroRevives()
     {
         var items = new List<string> { "020", "010" };
-        Level("003", d => { d.currentItemIDs = items; d.itemIDs = items; d.unLockItemIDs = items; });
+        // a saved skill the tables do not know is passed over: the item skills and orbs after it are still built
+        Level("003", d => { d.currentItemIDs = items; d.itemIDs = items; d.unLockItemIDs = items; d.currentSkillIDs.Insert(0, "999"); });
         // armour 020: armour +45, HP +900, AomorReflectSkill; weapon 010: attack +90, crit, speed +10 %, attack speed +15 %, lifesteal 6, Weakness orb, ArmorFrenzySkill
         Assert.Equal(new object[] { 120, 50, 1400, 0.15f, 330f, 1.15f, 6f, 16 },
             new object[] { Hero.AttPower, Hero.Armor, Hero.MaxHp, Hero.CriticalRate, Hero.Speed, Hero.AttSpeed, Hero.DrinkBlood, Hero.OrbCode });
@@ -136,6 +137,9 @@ public class SkillTests
         Soon(() => { Hero.ApplyDamage(new DamageEvent(1, m, DamageType.Normal)); return Has<AdvFrenzy>(Hero); }, 600);
         Assert.Equal(180, Hero.AttPower);
         Assert.Equal(5, Hero.GetComponent<AdvFrenzy>().Duration);
+        // another weapon takes the place of 010 and of its attack (+10 for +90)
+        Hero.AddItem(new Item(ItemType.Weapon, 10, 0, 0, 0, 0, 0, 0, 0, new List<string>()));
+        Assert.Equal(60, Hero.AttPower);
 
         // ImmortalSkill: revives after 17 s with full HP and 2 s of Invincible
         Hero.ApplyDamage(new DamageEvent(5000, m, DamageType.Normal));
@@ -186,6 +190,16 @@ public class SkillTests
         int hp = Hero.Hp;
         elite.ApplyDamage(new DamageEvent(40, Hero, DamageType.Skill));
         Assert.Equal(hp - 20, Hero.Hp);
+
+        var blink = elite.gameObject.AddComponent<AdvBlinkSkill>(); // a boss's long blink stays on the map (0..5000)
+        blink.Init(elite, 0, 0f);
+        foreach (float from in new[] { 699f, 4301f }) // near the edges, from where its far jump can overshoot
+            for (int i = 0; i < 100; i++)
+            {
+                elite.transform.position = new Vector3(from, 350, 1);
+                Assert.True(blink.CastSkill());
+                Assert.InRange(X(elite), 0, 5000);
+            }
     }
 
     [Fact]

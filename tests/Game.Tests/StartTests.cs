@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
 using UnityEngine;
 using Xunit;
 using static TestGame;
@@ -17,6 +18,11 @@ public class StartTests
         var bgm = GameObject.Find("audioListener_BGM").transform.FindChild("SGBGM0").GetComponent<AudioSource>();
         Assert.Equal("mus_bgm_00", bgm.clip.name);
         Assert.True(bgm.isPlaying);
+        // effects take the free sources; with none free the next takes an effect's source and the music plays on
+        var listener = bgm.transform.parent.GetComponent<Audio_listener>();
+        foreach (var clip in new[] { "snd_warning", "snd_doorbreak", "snd_stone", "snd_Nail" }) listener.effectPlay(clip, true);
+        Assert.True(bgm.isPlaying && bgm.clip.name == "mus_bgm_00");
+        Assert.Contains("snd_Nail", bgm.transform.parent.GetComponentsInChildren<AudioSource>().Select(s => s.clip.name));
     }
 
     /// <summary>Boots a player who has finished the practice level, with progress saved through the game's own data system.</summary>
@@ -96,6 +102,11 @@ public class StartTests
         Assert.Equal("稻香小镇", Text("LabelMapTitle"));
         TestGame.Frames(120);
         Assert.Equal(-3 * 1280f, panel.localPosition.x);
+        panel.localPosition = new Vector3(-2.9f * 1280f, 0, 0); // let go just short of where it started: back to it
+        TestGame.Run("send GUI DragPanelMap");
+        TestGame.Frames(120);
+        Assert.Equal(-3 * 1280f, panel.localPosition.x);
+        Assert.Equal("稻香小镇", Text("LabelMapTitle"));
     }
 
     [Fact]
@@ -223,6 +234,21 @@ public class StartTests
         db.StartCoroutine(db.DB_LoadFile("", "StrengThenData.xml", "Property", XmlDataType.StrengThenData));
         Assert.Equal(12, db.DB_GetStrengThenData(1).goldCost);
         Assert.Null(db.DB_GetStrengThenData(51));
+
+        // on an iPhone the tables are read from the player's Raw folder
+        string raw = Path.Combine(Path.GetTempPath(), "game-test-" + Guid.NewGuid().ToString("N"));
+        Directory.CreateDirectory(Path.Combine(raw, "Raw"));
+        File.Copy(Path.Combine(Host.DataPath, "StreamingAssets", "ItemData.xml"), Path.Combine(raw, "Raw", "ItemData.xml"));
+        string dataPath = Host.DataPath;
+        Host.DataPath = raw;
+        Application.platform = RuntimePlatform.IPhonePlayer;
+        try
+        {
+            db.Clear();
+            db.StartCoroutine(db.DB_LoadFile("", "ItemData.xml", "ItemData", XmlDataType.ItemData));
+            Assert.Equal(10, db.DB_GetItemData("001").attack);
+        }
+        finally { Application.platform = RuntimePlatform.LinuxPlayer; Host.DataPath = dataPath; Directory.Delete(raw, true); }
     }
 
     [Fact]
@@ -278,6 +304,9 @@ public class StartTests
         Assert.Equal(4321, db.DB_GetPlayerData("001").gold);
         Assert.Contains(">4321<", File.ReadAllText(Path.Combine(dir, "StreamingAssets", "PlayerData.xml")));
         Assert.False(db.DB_SetPlayerData(row, "999"));
+        File.Delete(Path.Combine(dir, "StreamingAssets", "PlayerData.xml")); // a file that cannot be written: not saved
+        Directory.CreateDirectory(Path.Combine(dir, "StreamingAssets", "PlayerData.xml"));
+        Assert.False(db.DB_SetPlayerData(row, "001"));
         Directory.Delete(dir, true);
     }
 }

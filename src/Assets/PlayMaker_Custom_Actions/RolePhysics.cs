@@ -125,9 +125,9 @@ public class RolePhysics : MonoBehaviour {
 		
 		if(gameObject.tag == "Player" && rigidbody.velocity != Vector3.zero){
 			
-			if(IsWalled(Size.Left)){
+			if(IsWalled(Size.Left) && rigidbody.velocity.x < 0){
 				rigidbody.velocity = new Vector3(-rigidbody.velocity.x, rigidbody.velocity.y, rigidbody.velocity.z);
-			}else if(IsWalled(Size.Right)){
+			}else if(IsWalled(Size.Right) && rigidbody.velocity.x > 0){
 				rigidbody.velocity = new Vector3(-rigidbody.velocity.x, rigidbody.velocity.y, rigidbody.velocity.z);
 			}
 			

@@ -130,7 +130,7 @@ public class teachHelper : MonoBehaviour
 				
 						}
 				
-				} else if (Application.loadedLevelName == "ready" && CheckboxEquipment.GetComponent<UIButton> ().isEnabled && Constant.IsFinishTeach01 && !Constant.IsFinishTeach02) {
+				} else if (Application.loadedLevelName == "ready" && Constant.IsFinishTeach01 && !Constant.IsFinishTeach02 && CheckboxEquipment.GetComponent<UIButton> ().isEnabled) {
 						switch (stepNum) {
 						case 1:
 				

@@ -29,6 +29,7 @@ public class DataManageSystem : MonoBehaviour
         if (Application.platform == RuntimePlatform.IPhonePlayer)
         {
             dataPath = Application.dataPath + "/Raw/" + path;
+            xmlDoc.LoadXml(xmlDecrypt.Decrypt(File.ReadAllText(dataPath + fileName)));
         }
         else if (Application.platform == RuntimePlatform.Android)
         {
@@ -821,7 +822,7 @@ public class DataManageSystem : MonoBehaviour
         {
             currentSkillIDsStr += skillID + ",";
         }
-        PlayerPrefs.SetString(playerID + "_PlayerSkill", currentSkillIDsStr.TrimEnd(','));
+        PlayerPrefs.SetString(playerID + "_PlayerSkill", currentSkillIDsStr == string.Empty ? "-1" : currentSkillIDsStr.TrimEnd(','));
         PlayerPrefs.SetInt(playerID + "_AutoFightNum", data.autoFightNum);
 
         return true;
@@ -977,6 +978,7 @@ public class DataManageSystem : MonoBehaviour
         catch (Exception e)
         {
             Debug.Log(e.ToString());
+            return false;
         }
         return true;
     }

@@ -787,7 +787,7 @@ public class GUIController : MonoBehaviour, GUIContentUpdater
 			GUIMessage(thisMessage, false);
 			if(!isAnyPauseUI())
 			{
-				Time.timeScale = 1;
+				Time.timeScale = Constant.gameSpeed;
 			}
 		}
 		else

@@ -24,7 +24,7 @@ public class test : MonoBehaviour
 		for(int i = 0;i<1000;i++)
 		{
 			Instantiate(prefab);
-			count=i;
+			count=i+1;
 			yield return 0;
 			
 			

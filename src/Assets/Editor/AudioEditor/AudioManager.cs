@@ -22,6 +22,7 @@ public class AudioManager
 		if (!isInit)
 			return;
 		clipHash.Clear();
+		isInit = false;
 	}
 
 	public static void LoadResouces(string path)
@@ -86,7 +87,7 @@ public class AudioManager
 			//遍历该 Gameobject 下面的所有 audiosource。 确认是空闲的 SG 还是播放中的 SG
 			foreach (AudioSource sg in emitter.GetComponentsInChildren<AudioSource>())
 			{
-				if (sg.gameObject.name.Substring(0,2) != "SG")
+				if (sg.gameObject.name.Substring(0,2) != "SG" || (sg.isPlaying && sg.gameObject.name.StartsWith("SGBGM")))
 					continue;
 				if (sg.isPlaying)
 				{
@@ -193,7 +194,7 @@ public class AudioManager
 		}
 
 
-		return true;
+		return pSG != null;
 	}
 
 

@@ -124,6 +124,7 @@ public class AssaultSkill : AnimTriggerSkill, LevelObject
                     {
                         boneAnimEffect.DestroyEffect();
                     }
+                    onEffects.Clear();
                 }
                 
             }
@@ -186,7 +187,7 @@ public class AssaultSkill : AnimTriggerSkill, LevelObject
                 i++;
             }
         }
-        for (int i = 0; i < hittedRoles.Count; i++)
+        for (int i = 0; i < hittedRoles.Count && hittedNum < GetEnemyNum(level); i++)
         {
             ret.Add(hittedRoles[i]);
             hittedNum++;

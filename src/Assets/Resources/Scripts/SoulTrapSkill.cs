@@ -16,8 +16,11 @@ public class SoulTrapSkill : MagicSkill, RoleListener
     public void Init(Role caster, BoneAnimation triggerAnim, string triggerClip, int mpCost, float coldDown, string preName, string effectBone, string effectClip)
     {
         base.Init(caster, triggerAnim, triggerClip, mpCost, coldDown, preName, effectBone, effectClip);
-        newtarget = (new GameObject()).transform;
-        newtarget2 = (new GameObject()).transform;
+        if (newtarget == null)
+        {
+            newtarget = (new GameObject()).transform;
+            newtarget2 = (new GameObject()).transform;
+        }
         Caster.RegisterRoleListener(this);
         MapWidth = 5000;
     }

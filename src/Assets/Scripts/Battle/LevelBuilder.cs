@@ -355,7 +355,7 @@ public class LevelBuilder : MonoBehaviour
         }
         if (timeScaleChangeDuration > 0)
         {
-            timeScaleTimer += Time.fixedDeltaTime;
+            timeScaleTimer += Time.unscaledDeltaTime;
             if (timeScaleTimer >= timeScaleChangeDuration)
             {
                 timeScaleChangeDuration = 0f;
@@ -423,6 +423,7 @@ public class LevelBuilder : MonoBehaviour
         if (IfLoseConditions() && isRmbContinue == 0)
         {
             Time.timeScale = 0.0f;
+            timeScaleChangeDuration = timeScaleTimer = 0f;
             guiController.GetComponent<GUIController>().GOrmbContinue();
             isRmbContinue = -1;
         }
@@ -1022,7 +1023,7 @@ public class LevelBuilder : MonoBehaviour
             if (skillData == null)
             {
                 Debug.Log("The Role without this skill:" + skillId + " skill id");
-                break;
+                continue;
             }
             this.BuildRoleSkill(heroResource, heroResourceBA, roleScript, skillData);
             this.BuildRoleSkill(heroResource, heroResourceBA, roleScript, skillData, playerData);
@@ -1035,7 +1036,7 @@ public class LevelBuilder : MonoBehaviour
             if (skillData == null)
             {
                 Debug.Log("The Role without this skill:" + skillId + " skill id");
-                break;
+                continue;
             }
 
             switch (skillData.skillScriptName)

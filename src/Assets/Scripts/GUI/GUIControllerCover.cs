@@ -204,7 +204,7 @@ public class GUIControllerCover : MonoBehaviour,GUIContentUpdater
         float result = temp / panelMapWidth;
         int sbResult = (int)result;
         //change left to right
-        if (mapIndex == Mathf.Abs(sbResult) && Mathf.Abs(result-sbResult)>0.2f)
+        if ((mapIndex == Mathf.Abs(sbResult) && Mathf.Abs(result-sbResult)>0.2f) || Mathf.Abs(result-sbResult)>=0.8f)
         {
             SpringPanel.Begin(panelMap.gameObject,new Vector3((sbResult-1)*panelMapWidth,0,0),10);
             mapIndex = Mathf.Abs(sbResult - 1);

@@ -143,7 +143,7 @@ public class GamePool : MonoBehaviour
 		public GameObject SpawnRolePrefabs (string prefabName)
 		{
 				GameObject prefabsObj = null;
-				if (rolePrefabsTable.ContainsKey (prefabName)) {
+				if (rolePrefabsTable.ContainsKey (prefabName) && ((Stack)rolePrefabsTable [prefabName]).Count > 0) {
 						prefabsObj = (GameObject)((Stack)rolePrefabsTable [prefabName]).Pop ();
 						prefabsObj.SetActive (true);
 				} 

@@ -50,6 +50,7 @@ public class AdvBlinkSkill : Skill{
 			if(dstPosX-startPosX>=0)
 				dstPosX = startPosX - moveDistance - Random.value*4000;
 		}
+		dstPosX = Mathf.Clamp(dstPosX, 0, 5000);
 		Caster.transform.position = new Vector3(dstPosX, 350, 1);
 		return true;
 	}

@@ -1004,6 +1004,7 @@ public class Role : MonoBehaviour
         {
             if (items[i].ItemType == item.ItemType)
             {
+                this.RemoveAttriModifier(items[i]);
                 items.RemoveAt(i);
             }
         }

@@ -57,7 +57,7 @@ bool ConRoleHp () {
 /// </summary>
 bool AtcRoleSkill () {
 	
-	Transform target = GlobalManager.playerGO.transform;
+	Transform target = GlobalManager.playerGO == null ? null : GlobalManager.playerGO.transform;
 	if(target == null) {
 		return false;
 	}
