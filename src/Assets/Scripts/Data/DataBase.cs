@@ -235,32 +235,28 @@ public class DataManageSystem : MonoBehaviour
                             playerData.tornado = int.Parse(data[i][j]);
                             break;
                         case "PlayerArm":
-                            string tempArms = data[i][j];
-                            string[] arms = tempArms.Split(',');      //盔甲    索引为零
+                            string[] arms = data[i][j].Split(',');      //盔甲    索引为零
                             foreach (string arm in arms)
                             {
                                 playerData.currentItemIDs.Insert(0, arm);
                             }
                             break;
                         case "PlayerWea":
-                            string tempWeas = data[i][j];
-                            string[] weas = tempWeas.Split(',');      //武器    索引为一
+                            string[] weas = data[i][j].Split(',');      //武器    索引为一
                             foreach (string wea in weas)
                             {
                                 playerData.currentItemIDs.Insert(1, wea);
                             }
                             break;
                         case "PlayerIte":
-                            string temp1 = data[i][j];
-                            string[] items = temp1.Split(',');
+                            string[] items = data[i][j].Split(',');
                             foreach (string item in items)
                             {
                                 playerData.itemIDs.Add(item);
                             }
                             break;
                         case "PlayerUIte":
-                            string temp2 = data[i][j];
-                            string[] uitems = temp2.Split(',');
+                            string[] uitems = data[i][j].Split(',');
                             foreach (string uitem in uitems)
                             {
                                 playerData.unLockItemIDs.Add(uitem);
@@ -294,8 +290,7 @@ public class DataManageSystem : MonoBehaviour
                             }
                             else
                             {
-                                string temp = data[i][j];
-                                string[] skills = temp.Split(',');
+                                string[] skills = data[i][j].Split(',');
                                 foreach (string skill in skills)
                                 {
                                     playerData.currentSkillIDs.Add(skill);
@@ -347,8 +342,7 @@ public class DataManageSystem : MonoBehaviour
                     switch (data[1][j])
                     {
                         case "LevelW1Id":
-                            string temp1 = data[i][j];
-                            string[] waves = temp1.Split(',');
+                            string[] waves = data[i][j].Split(',');
                             foreach (string wave in waves)
                             {
                                 levelData.waveIDs.Add(wave);
@@ -364,8 +358,7 @@ public class DataManageSystem : MonoBehaviour
                             }
                             else
                             {
-                                string temp2 = data[i][j];
-                                string[] items = temp2.Split(',');
+                                string[] items = data[i][j].Split(',');
                                 foreach (string item in items)
                                 {
                                     levelData.unLockItemIDs.Add(item);
@@ -379,8 +372,7 @@ public class DataManageSystem : MonoBehaviour
                             }
                             else
                             {
-                                string temp2 = data[i][j];
-                                string[] skills = temp2.Split(',');
+                                string[] skills = data[i][j].Split(',');
                                 foreach (string skill in skills)
                                 {
                                     levelData.unLockSkillIDs.Add(skill);
@@ -395,8 +387,7 @@ public class DataManageSystem : MonoBehaviour
                             }
                             else
                             {
-                                string temp3 = data[i][j];
-                                string[] items = temp3.Split(',');
+                                string[] items = data[i][j].Split(',');
                                 foreach (string item in items)
                                 {
                                     string[] equip = item.Split(':');
@@ -450,8 +441,7 @@ public class DataManageSystem : MonoBehaviour
                             waveData.type = (WaveType)(int.Parse(data[i][j]));
                             break;
                         case "WaveMTyp":
-                            string temp = data[i][j];
-                            string[] monsters = temp.Split(',');
+                            string[] monsters = data[i][j].Split(',');
                             foreach (string monster in monsters)
                             {
                                 string[] m = monster.Split(':');
@@ -543,16 +533,14 @@ public class DataManageSystem : MonoBehaviour
                             monsterData.criticlRate = float.Parse(data[i][j]);
                             break;
                         case "MonsterSki":
-                            string temp1 = data[i][j];
-                            string[] skills = temp1.Split(',');
+                            string[] skills = data[i][j].Split(',');
                             foreach (string skill in skills)
                             {
                                 monsterData.skillIDs.Add(skill);
                             }
                             break;
                         case "MonsterAI":
-                            string temp2 = data[i][j];
-                            string[] scripts = temp2.Split(',');
+                            string[] scripts = data[i][j].Split(',');
                             foreach (string script in scripts)
                             {
                                 monsterData.aiScriptNames.Add(script);
@@ -704,8 +692,7 @@ public class DataManageSystem : MonoBehaviour
                             itemData.hp = int.Parse(data[i][j]);
                             break;
                         case "ItemSId":
-                            string temp = data[i][j];
-                            string[] skills = temp.Split(',');
+                            string[] skills = data[i][j].Split(',');
                             foreach (string skill in skills)
                             {
                                 itemData.skillID.Add(skill);
@@ -889,14 +876,10 @@ public class DataManageSystem : MonoBehaviour
                             dataInfor[i][j] = data.tornado.ToString();
                             break;
                         case "PlayerArm":
-                            string arm = string.Empty;      //盔甲
-                            arm = data.currentItemIDs[0];
-                            dataInfor[i][j] = arm;
+                            dataInfor[i][j] = data.currentItemIDs[0];      //盔甲
                             break;
                         case "PlayerWea":
-                            string wea = string.Empty;      //武器
-                            wea = data.currentItemIDs[1];
-                            dataInfor[i][j] = wea;
+                            dataInfor[i][j] = data.currentItemIDs[1];      //武器
                             break;
                         case "PlayerIte":
                             string itemStr = string.Empty;
