@@ -220,7 +220,7 @@ public class GUIControllerReady : MonoBehaviour, GUIContentUpdater
 		    itemGO.transform.localPosition = new Vector3(0, 0, 0);
 			itemGO.transform.localScale = new Vector3(1, 1, 1);
 		    GUIItemIcon itemIconScript = itemGO.GetComponent<GUIItemIcon>();
-			itemIconScript.Init(itemParent.gameObject.GetComponent<UIDraggablePanel>(), this.gameObject);
+			itemIconScript.Init(itemParent.gameObject.GetComponent<UIDraggablePanel>(), gameObject);
 			
 			ItemData itemData = (ItemData)itemTable[s];
 			
@@ -467,8 +467,8 @@ public class GUIControllerReady : MonoBehaviour, GUIContentUpdater
 		
 		if (itemData != null)
 		{
-			string str = string.Empty; ;
-			double d = 0;
+			string currency = string.Empty;
+			double price = 0;
 			if (target.name == "ButtonBuyItemGold")
 			{
 				if (playerData.gold < itemData.goldCost)
@@ -479,8 +479,8 @@ public class GUIControllerReady : MonoBehaviour, GUIContentUpdater
 				else
 				{
 					playerData.gold -= itemData.goldCost;
-					str = "gold";
-					d = itemData.goldCost;
+					currency = "gold";
+					price = itemData.goldCost;
 				}
 			}
 			else if (target.name == "ButtonBuyItemDiamond")
@@ -493,8 +493,8 @@ public class GUIControllerReady : MonoBehaviour, GUIContentUpdater
 				else
 				{
 					playerData.diamond -= itemData.diamondCost;
-					str = "diamond";
-					d = itemData.diamondCost;
+					currency = "diamond";
+					price = itemData.diamondCost;
 				}
 			}
 			
@@ -514,9 +514,9 @@ public class GUIControllerReady : MonoBehaviour, GUIContentUpdater
 			dataManage.DB_SetPlayerDataToPrefs(playerData, "001");
 			
 			Debug.Log("Gear" + selectItemID);
-			if(str == "diamond")
+			if(currency == "diamond")
 			{
-				Umeng.GA.Buy("Gear" + selectItemID, 1, d);
+				Umeng.GA.Buy("Gear" + selectItemID, 1, price);
 			}
 		}
 	}
