@@ -113,7 +113,7 @@ public class AudioManager
 			{
 				if (alEmptySG.Count != 0)
 				{
-					pSG = (AudioSource)alEmptySG[0];
+					pSG = alEmptySG[0];
 				}
 			}
 
