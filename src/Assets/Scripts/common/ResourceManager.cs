@@ -48,7 +48,6 @@ public static class ResourceManager
             return null;
         }
 
-        GameObject cloneObj = UnityEngine.Object.Instantiate(prbTable[prefabName] as GameObject) as GameObject;        
-        return cloneObj;
+        return UnityEngine.Object.Instantiate(prbTable[prefabName] as GameObject) as GameObject;
     }
 }
