@@ -6,7 +6,7 @@ public class GUIItemIcon : MonoBehaviour
     private GameObject receiver;
 
     /// <summary>
-    /// draggablePanel: NGUI drags the item list through it (UIDragPanelContents); the console host does not drag.
+    /// draggablePanel: NGUI drags the item list through it (UIDragPanelContents).
     /// </summary>
     public void Init(UIDraggablePanel draggablePanel, GameObject receiver)
     {
