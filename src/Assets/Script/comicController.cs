@@ -3,8 +3,8 @@ using UnityEngine;
 
 public class comicController : MonoBehaviour
 {
-	private int m;
-	private int l;
+	private int partIndex;
+	private int lineIndex;
 	public List<GameObject> part;
 	public GameObject LabelGO;
 	public GameObject Part01to06;
@@ -17,24 +17,24 @@ public class comicController : MonoBehaviour
 		this.dataManage = GlobalManager.dataManageSystemScript;
 		GlobalManager.audio_listenerScript.stopBGM();
 		this.changeText();
-		this.LabelGO.GetComponent<UILabel>().text = this.Label[this.l];
+		this.LabelGO.GetComponent<UILabel>().text = this.Label[this.lineIndex];
 	}
 	private void Update()
 	{
-		if (this.m >= 6)
+		if (this.partIndex >= 6)
 		{
 			this.Part01to06.transform.localPosition = Vector3.Lerp(this.Part01to06.transform.localPosition, new Vector3(-1280f, 800f, 0f), 10f * Time.deltaTime);
 		}
-		if (this.m >= 11)
+		if (this.partIndex >= 11)
 		{
 			this.Part07to11.transform.localPosition = Vector3.Lerp(this.Part07to11.transform.localPosition, new Vector3(1280f, 800f, 0f), 10f * Time.deltaTime);
 		}
 	}
 	public void comicContinue()
 	{
-		if (this.l >= this.Label.Count - 1)
+		if (this.lineIndex >= this.Label.Count - 1)
 		{
-			if (this.m >= this.part.Count - 1)
+			if (this.partIndex >= this.part.Count - 1)
 			{
 				GlobalManager.LastSceneName = Application.loadedLevelName;
 				GlobalManager.loadName = LevelRunning.SceneID.ToString();
@@ -42,17 +42,17 @@ public class comicController : MonoBehaviour
 			}
 			else
 			{
-				this.m++;
-				this.part[this.m].SetActive(true);
+				this.partIndex++;
+				this.part[this.partIndex].SetActive(true);
 				this.changeText();
-				this.l = 0;
-				this.LabelGO.GetComponent<UILabel>().text = this.Label[this.l];
+				this.lineIndex = 0;
+				this.LabelGO.GetComponent<UILabel>().text = this.Label[this.lineIndex];
 			}
 		}
 		else
 		{
-			this.l++;
-			this.LabelGO.GetComponent<UILabel>().text = this.Label[this.l];
+			this.lineIndex++;
+			this.LabelGO.GetComponent<UILabel>().text = this.Label[this.lineIndex];
 		}
 	}
 	public void comicSkin()
@@ -62,7 +62,7 @@ public class comicController : MonoBehaviour
 	}
 	private void changeText()
 	{
-		switch (this.m)
+		switch (this.partIndex)
 		{
 		case 0:
 			this.Label.Clear();
