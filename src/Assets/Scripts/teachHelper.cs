@@ -212,7 +212,7 @@ public class teachHelper : MonoBehaviour
 								break;
 						}
 			
-				} else if (!Constant.IsFinishTeach03 && LevelRunning.SceneID == 0 && LevelRunning.LevelID == "ty01") {
+				} else if (!Constant.IsFinishTeach03 && LevelRunning.SceneID == LevelBuilder.Scenes.Scene1 && LevelRunning.LevelID == "ty01") {
 						Time.timeScale = 0;
 						GameObject Panelbr = GameObject.Find ("PanelBR");
 						GameObject Panelbl = GameObject.Find ("PanelBL");
@@ -267,7 +267,7 @@ public class teachHelper : MonoBehaviour
 				
 						}
 			
-				} else if (!Constant.IsFinishTeach04 && LevelRunning.SceneID == 0 && LevelRunning.LevelID == "003") {
+				} else if (!Constant.IsFinishTeach04 && LevelRunning.SceneID == LevelBuilder.Scenes.Scene1 && LevelRunning.LevelID == "003") {
 						Time.timeScale = 0;
 						GameObject Paneltr = GameObject.Find ("PanelTR");
 						GameObject Paneltl = GameObject.Find ("PanelTL");
