@@ -169,9 +169,9 @@ public class GUIControllerCover : MonoBehaviour,GUIContentUpdater
         {
             p.gameObject.SetActive(false);
         }
-        int temp = int.Parse(taget.name.Substring(9))-1;
-        currentPanelLevel = panelLevels[temp];
-        panelLevels[temp].gameObject.SetActive(true);
+        int panelIndex = int.Parse(taget.name.Substring(9))-1;
+        currentPanelLevel = panelLevels[panelIndex];
+        panelLevels[panelIndex].gameObject.SetActive(true);
     }
     void ChangeMapTitle()
     {
@@ -200,20 +200,19 @@ public class GUIControllerCover : MonoBehaviour,GUIContentUpdater
 
     void DragPanelMap()
     {
-        float temp = panelMap.gameObject.transform.localPosition.x;
-        float result = temp / panelMapWidth;
-        int sbResult = (int)result;
+        float result = panelMap.gameObject.transform.localPosition.x / panelMapWidth;
+        int wholeResult = (int)result;
         //change left to right
-        if ((mapIndex == Mathf.Abs(sbResult) && Mathf.Abs(result-sbResult)>0.2f) || Mathf.Abs(result-sbResult)>=0.8f)
+        if ((mapIndex == Mathf.Abs(wholeResult) && Mathf.Abs(result-wholeResult)>0.2f) || Mathf.Abs(result-wholeResult)>=0.8f)
         {
-            SpringPanel.Begin(panelMap.gameObject,new Vector3((sbResult-1)*panelMapWidth,0,0),10);
-            mapIndex = Mathf.Abs(sbResult - 1);
+            SpringPanel.Begin(panelMap.gameObject,new Vector3((wholeResult-1)*panelMapWidth,0,0),10);
+            mapIndex = Mathf.Abs(wholeResult - 1);
         }
         //change right to left
-        else if(Mathf.Abs(result-sbResult)<0.8f)
+        else if(Mathf.Abs(result-wholeResult)<0.8f)
         {
-            SpringPanel.Begin(panelMap.gameObject, new Vector3(sbResult * panelMapWidth, 0, 0), 10);
-            mapIndex = Mathf.Abs(sbResult);
+            SpringPanel.Begin(panelMap.gameObject, new Vector3(wholeResult * panelMapWidth, 0, 0), 10);
+            mapIndex = Mathf.Abs(wholeResult);
         }
         ChangeMapTitle();
     }
