@@ -39,7 +39,7 @@ public class GUIControllerCover : MonoBehaviour,GUIContentUpdater
     {
         get
         {
-            return this.levelData;
+            return levelData;
         }
     }
 
@@ -120,7 +120,7 @@ public class GUIControllerCover : MonoBehaviour,GUIContentUpdater
         }
 
         var playerData = dataManage.DB_GetPlayerDataFromPrefs(GlobalManager.playerId);
-        this.levelData = playerData.levelData;
+        levelData = playerData.levelData;
         
         SetLevelData(playerData.levelData);
     }
@@ -153,7 +153,7 @@ public class GUIControllerCover : MonoBehaviour,GUIContentUpdater
             for (int j = 0; j < table.childCount; j++)
             {
                 GUILevel guiLevel = table.GetChild(j).gameObject.GetComponent<GUILevel>();
-                guiLevel.SetLevelButton(levelData[i * 10 + j], j + 1, this.gameObject);
+                guiLevel.SetLevelButton(levelData[i * 10 + j], j + 1, gameObject);
             }
 
             UIGrid g = panelLevels[i].gameObject.transform.FindChild("Level").gameObject.GetComponent<UIGrid>();
