@@ -1275,8 +1275,7 @@ public class GUIController : MonoBehaviour, GUIContentUpdater
 		}
 		
 		//复活计时器直接走完
-		ImmortalSkill imSkill = PlayerGO.GetComponent<ImmortalSkill>();
-		imSkill.ReviveTimer = 200;
+		PlayerGO.GetComponent<ImmortalSkill>().ReviveTimer = 200;
 		
 		UpdateGUIContent(playerData);
 		playerRevTime += 1;
@@ -1295,8 +1294,7 @@ public class GUIController : MonoBehaviour, GUIContentUpdater
 		{
 			Time.timeScale = Constant.gameSpeed;
 		}
-		LevelBuilder builder = GlobalManager.levelBuilderScript;
-		builder.isRmbContinue = 1;
+		GlobalManager.levelBuilderScript.isRmbContinue = 1;
 	}
 	
 	//继续挑战按钮
@@ -1393,8 +1391,7 @@ public class GUIController : MonoBehaviour, GUIContentUpdater
 	//Auto changed
 	public void OnAutoChanged()
 	{
-		HeroController controller = GlobalManager.heroControllerScript;
-		controller.SetAutoConrol(AutoAttackGO.GetComponent<UICheckbox>().isChecked);
+		GlobalManager.heroControllerScript.SetAutoConrol(AutoAttackGO.GetComponent<UICheckbox>().isChecked);
 		UpdateGUIContent();
 	}
 	
