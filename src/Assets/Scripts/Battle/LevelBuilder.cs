@@ -2,8 +2,6 @@ using UnityEngine;
 using System.Collections;
 using SmoothMoves;
 using System.Collections.Generic;
-using String = System.String;
-using Int32 = System.Int32;
 
 public class LevelBuilder : MonoBehaviour
 {
@@ -608,7 +606,7 @@ public class LevelBuilder : MonoBehaviour
         return monstResource;
     }
 
-    public bool SpawnMonsterRealTime(String monsterId)
+    public bool SpawnMonsterRealTime(string monsterId)
     {
         MonsterData monsterData = (MonsterData)monsterDataSet[monsterId];
         GameObject monsterGO = gamePool.SpawnRolePrefabs(monsterId);
@@ -1145,8 +1143,8 @@ public class LevelBuilder : MonoBehaviour
         {
             for (int j = 0; j < waveDataSet[i].rates.Count; j++)
             {
-                Int32 monsterIdChostBuilter;
-                Int32.TryParse(waveDataSet[i].monsterIDs[j], out monsterIdChostBuilter);
+                int monsterIdChostBuilter;
+                int.TryParse(waveDataSet[i].monsterIDs[j], out monsterIdChostBuilter);
 
                 if ((monsterIdChostBuilter >= 43) && (monsterIdChostBuilter <= 48))
                 {
@@ -1633,7 +1631,7 @@ public class LevelBuilder : MonoBehaviour
         int levelNum = 0;
 		if (levelId != "ty01")
 		{
-			levelNum = ((int)scene) * 10 + Int32.Parse(levelId);
+			levelNum = ((int)scene) * 10 + int.Parse(levelId);
 
 			if ((levelNum < 50) && (playerData.levelData[levelNum] == "Lock"))
 			{
