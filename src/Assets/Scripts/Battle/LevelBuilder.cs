@@ -1143,10 +1143,10 @@ public class LevelBuilder : MonoBehaviour
         {
             for (int j = 0; j < waveDataSet[i].rates.Count; j++)
             {
-                int monsterIdChostBuilter;
-                int.TryParse(waveDataSet[i].monsterIDs[j], out monsterIdChostBuilter);
+                int monsterIdNumber;
+                int.TryParse(waveDataSet[i].monsterIDs[j], out monsterIdNumber);
 
-                if ((monsterIdChostBuilter >= 43) && (monsterIdChostBuilter <= 48))
+                if ((monsterIdNumber >= 43) && (monsterIdNumber <= 48))
                 {
                     return true;
                 }
