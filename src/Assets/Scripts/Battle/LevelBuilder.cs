@@ -764,7 +764,7 @@ public class LevelBuilder : MonoBehaviour
             case "AdvBlinkSkill":
                 {
                     AdvBlinkSkill advBlinkSkill = roleGO.AddComponent<AdvBlinkSkill>();
-                    advBlinkSkill.Init((Role)role, skillData.mpCost, skillData.coldDown);
+                    advBlinkSkill.Init(role, skillData.mpCost, skillData.coldDown);
                     role.ListSkill.Add(advBlinkSkill);
                 }
                 break;
@@ -1728,7 +1728,7 @@ public class LevelBuilder : MonoBehaviour
 
         dataSystem.DB_SetPlayerDataToPrefs(playerData, playerId);
 
-        Skill[] skills = ((Player)GlobalManager.playerScript).GetComponents<Skill>();
+        Skill[] skills = GlobalManager.playerScript.GetComponents<Skill>();
         for (int i = 0; i < skills.Length; ++i)
         {
             Destroy(skills[i]);
