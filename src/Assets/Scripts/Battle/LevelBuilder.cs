@@ -1788,8 +1788,7 @@ public class LevelBuilder : MonoBehaviour
     private List<string> SortItemList(List<string> inlist)
     {
         List<string> outlist = new List<string>();
-        string temp = "001,002,003,004,005,011,012,013,014,015,010,006,007,008,009,020,016,017,018,019,-1";
-        string[] sort = temp.Split(',');
+        string[] sort = "001,002,003,004,005,011,012,013,014,015,010,006,007,008,009,020,016,017,018,019,-1".Split(',');
         foreach (string s in sort)
         {
             outlist.Add(s);
