@@ -183,7 +183,6 @@ public class Item : AttriModifier,BaseAttriModifier
 	
 	public float DrinkBloodMod (float origin)
 	{
-		float drink = origin + drinkBlood;
-		return drink;
+		return origin + drinkBlood;
 	}
 }
