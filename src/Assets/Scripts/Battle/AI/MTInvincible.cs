@@ -33,14 +33,14 @@ protected override void OnAiRoleSet(){
 /// Build the behavior tree.
 /// </summary>
 protected override void BuildBehaviorTree (){
-	BTSequence nodeSeqFrenzy = new BTSequence();
-	AiRoot.AddChild(nodeSeqFrenzy);
+	BTSequence nodeSeqInvincible = new BTSequence();
+	AiRoot.AddChild(nodeSeqInvincible);
 	
 	BTCondition nodeConIsAttacked = new BTCondition(ConIsAttacked);
-	nodeSeqFrenzy.AddChild(nodeConIsAttacked);
+	nodeSeqInvincible.AddChild(nodeConIsAttacked);
 	
 	BTAction nodeActInvincibleSkill = new BTAction(AtcInvincibleSkill);
-	nodeSeqFrenzy.AddChild(nodeActInvincibleSkill);
+	nodeSeqInvincible.AddChild(nodeActInvincibleSkill);
 }
 
 /// <summary>

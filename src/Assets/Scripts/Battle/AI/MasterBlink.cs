@@ -33,14 +33,14 @@ protected override void OnAiRoleSet(){
 /// Build the behavior tree.
 /// </summary>
 protected override void BuildBehaviorTree (){
-	BTSequence nodeSeqFrenzy = new BTSequence();
-	AiRoot.AddChild(nodeSeqFrenzy);
+	BTSequence nodeSeqBlink = new BTSequence();
+	AiRoot.AddChild(nodeSeqBlink);
 	
 	BTCondition nodeConIsAttacked = new BTCondition(ConIsAttacked);
-	nodeSeqFrenzy.AddChild(nodeConIsAttacked);
+	nodeSeqBlink.AddChild(nodeConIsAttacked);
 	
 	BTAction nodeActBlinkSkill = new BTAction(AtcBlinkSkill);
-	nodeSeqFrenzy.AddChild(nodeActBlinkSkill);
+	nodeSeqBlink.AddChild(nodeActBlinkSkill);
 }
 
 /// <summary>
