@@ -3,21 +3,21 @@ using UnityEngine;
 public class grass : MonoBehaviour
 {
 	private GameObject mainCamera;
-	private int temp1;
-	private int temp2;
+	private int lastCameraX;
+	private int cameraX;
 	private Transform camare;
 	private void Start()
 	{
-		this.temp1 = (int)GlobalManager.playerScript.transform.position.x - 640;
+		this.lastCameraX = (int)GlobalManager.playerScript.transform.position.x - 640;
 		this.camare = base.gameObject.transform.parent;
 	}
 	private void Update()
 	{
-		this.temp2 = (int)this.camare.position.x;
-		if (Mathf.Abs(this.temp2 - this.temp1) >= 3 && Mathf.Abs(this.temp2 - this.temp1) < 1660)
+		this.cameraX = (int)this.camare.position.x;
+		if (Mathf.Abs(this.cameraX - this.lastCameraX) >= 3 && Mathf.Abs(this.cameraX - this.lastCameraX) < 1660)
 		{
-			base.gameObject.transform.Translate((float)(-(this.temp2 - this.temp1) * 2), 0f, 0f);
-			this.temp1 = (int)this.camare.position.x;
+			base.gameObject.transform.Translate((float)(-(this.cameraX - this.lastCameraX) * 2), 0f, 0f);
+			this.lastCameraX = (int)this.camare.position.x;
 		}
 		if (base.gameObject.transform.localPosition.x < -1660f)
 		{
