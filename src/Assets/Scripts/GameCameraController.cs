@@ -31,8 +31,8 @@ public class GameCameraController : MonoBehaviour
 		private float shakeTime;
 		private int x;
 		private int	y;
-		private int tempX;
-		private int tempY;
+		private int shakeX;
+		private int shakeY;
 		private bool whitGlint;
 		#region 摄像机震动动态属性
 		public bool CameraShakeing {
@@ -57,8 +57,8 @@ public class GameCameraController : MonoBehaviour
 				shakeDelyTime = 0.15f;
 				delyTime = 0;
 				shakeTime = 0;
-				tempX = 0; 
-				tempY = 0;
+				shakeX = 0; 
+				shakeY = 0;
 				x = 0; 
 				y = 0;
 				CalculateBoundary ();
@@ -74,8 +74,8 @@ public class GameCameraController : MonoBehaviour
 				}
 
 				if (shakeDelyTime > 0 && cameraShakeing) {
-						x = tempX;
-						y = tempY;
+						x = shakeX;
+						y = shakeY;
 						shakeDelyTime -= Time.deltaTime;	
 				}
 		
@@ -93,8 +93,8 @@ public class GameCameraController : MonoBehaviour
 				}
 		
 				if (delyTime >= 0.05f && shakeTime > 0) {
-						x = tempX;
-						y = tempY;
+						x = shakeX;
+						y = shakeY;
 						delyTime = 0;
 			
 						if (whitGlint == true) {
@@ -146,8 +146,8 @@ public class GameCameraController : MonoBehaviour
 								x = x * -1;
 						}
 			
-						tempX = x;
-						tempY = y;
+						shakeX = x;
+						shakeY = y;
 						cameraShakeing = true;	
 				
 						
