@@ -941,7 +941,7 @@ public class Role : MonoBehaviour
             case "Dizzy":
                 AudioManager.PlaySoundInGameObject("snd_Dizziness", gameObject, 0, 5, false); break;
         }
-        Buff buff = (Buff)gameObject.AddComponent<T>();
+        Buff buff = gameObject.AddComponent<T>();
         buff.Init(duration, from);
         buffs.Add(buff);
         buff.OnAddBuff();
@@ -957,7 +957,7 @@ public class Role : MonoBehaviour
     }
     public void RemoveBuff<T>() where T : Buff
     {
-        Buff buff = (Buff)gameObject.GetComponent<T>();
+        Buff buff = gameObject.GetComponent<T>();
         if (buff == null)
         {
             return;
@@ -1023,7 +1023,7 @@ public class Role : MonoBehaviour
 
                 if (items[i] is AttriModifier)
                 {
-                    this.RemoveAttriModifier((AttriModifier)items[i]);
+                    this.RemoveAttriModifier(items[i]);
 
                 }
                 items.RemoveAt(i);
