@@ -41,15 +41,15 @@ public class RangedMove : Ai, RoleListener
 		BTSelector selectorMove = new BTSelector();
 		sequenceOnlyIdle.AddChild(selectorMove);
 		
-		BTSequence sequenceMoveLeft = new BTSequence();
-		selectorMove.AddChild(sequenceMoveLeft);
+		BTSequence sequenceMoveRight = new BTSequence();
+		selectorMove.AddChild(sequenceMoveRight);
 		BTCondition conditionOnLeft = new BTCondition(ConIsOnLeft);
-		sequenceMoveLeft.AddChild(conditionOnLeft);
-		BTAction actionMoveLeft = new BTAction(ActMoveLeft);
-		sequenceMoveLeft.AddChild(actionMoveLeft);
-		
+		sequenceMoveRight.AddChild(conditionOnLeft);
 		BTAction actionMoveRight = new BTAction(ActMoveRight);
-		selectorMove.AddChild(actionMoveRight);
+		sequenceMoveRight.AddChild(actionMoveRight);
+		
+		BTAction actionMoveLeft = new BTAction(ActMoveLeft);
+		selectorMove.AddChild(actionMoveLeft);
 		
 		BTAction actionIdle = new BTAction(ActIdle);
 		selector.AddChild(actionIdle);
@@ -80,14 +80,14 @@ public class RangedMove : Ai, RoleListener
     }
 
     //向右移动
-    bool ActMoveLeft()
+    bool ActMoveRight()
     {
 		Role.Move(Size.Right);
         return true;
     }
 	
 	//向左移动
-	bool ActMoveRight()
+	bool ActMoveLeft()
 	{
 		Role.Move(Size.Left);
 		return true;
