@@ -43,11 +43,11 @@ public class GameObjectPool : MonoBehaviour
     /// <param name="newInitialCapacity">Amount of new objects to be added to pool</param>
     public void gameObjectPoolUpdate(int newInitialCapacity, bool setActiveRecursively)
     {
-		int temp = newInitialCapacity - oldNum;
-		if (temp > 0) 
+		int sizeChange = newInitialCapacity - oldNum;
+		if (sizeChange > 0) 
 		{
-			all.Capacity += temp;
-			for (int i = 0; i < temp; i++)
+			all.Capacity += sizeChange;
+			for (int i = 0; i < sizeChange; i++)
 			{
 				GameObject clone = Instantiate(prefab) as GameObject;
 				all.Add(clone);
@@ -59,9 +59,9 @@ public class GameObjectPool : MonoBehaviour
 			}
 		}
 		else
-		if (temp < 0) 
+		if (sizeChange < 0) 
 		{
-			for (int i = 0; i < temp; i++)
+			for (int i = 0; i < sizeChange; i++)
 			{
 				GameObject activeGO = all[i] as GameObject;
 				Spawn(activeGO);
@@ -70,7 +70,7 @@ public class GameObjectPool : MonoBehaviour
 			}
 		}
 		
-		oldNum = oldNum + temp;
+		oldNum = oldNum + sizeChange;
 	}
 
     public void gameObjectPoolAdd(int newInitialCapacity, bool setActiveRecursively)
