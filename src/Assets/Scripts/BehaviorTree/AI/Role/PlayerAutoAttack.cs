@@ -237,29 +237,29 @@ public class PlayerAutoAttack : Ai
 	//决定是否释放攻击技能，如果不达到技能释放条件则释放普通攻击技能
 	bool ActAttack()
 	{
-		List<Skill> paras = new List<Skill>();
+		List<Skill> readySkills = new List<Skill>();
 		//TornadoSkill
 		TornadoSkill tornadoSkill = Role.GetComponent<TornadoSkill>();
 		if (tornadoSkill != null && tornadoSkill.IsReady && (float)Role.Mp / (float)Role.MaxMp > 0.5f)
 		{
-			paras.Add(tornadoSkill);
+			readySkills.Add(tornadoSkill);
 		}
 		//EarthquakeSkill
 		EarthquakeSkill earthquakeSkill = Role.GetComponent<EarthquakeSkill>();
 		if (earthquakeSkill != null && earthquakeSkill.IsReady && (float)Role.Mp / (float)Role.MaxMp > 0.4f)
 		{
-			paras.Add(earthquakeSkill);
+			readySkills.Add(earthquakeSkill);
 		}
 		//Other Skill
 		AssaultSkill assaultSkill = Role.GetComponent<AssaultSkill>();
 		if (assaultSkill != null && assaultSkill.IsReady && (float)Role.Mp / (float)Role.MaxMp > 0.3f)
 		{
-			paras.Add(assaultSkill);
+			readySkills.Add(assaultSkill);
 		}
 
-		if (paras.Count > 0)
+		if (readySkills.Count > 0)
 		{
-			paras[Random.Range(0, paras.Count)].CastSkill();
+			readySkills[Random.Range(0, readySkills.Count)].CastSkill();
 			return true;
 		}
 		Role.Stand();
