@@ -14,8 +14,7 @@ public class Tower : Character {
 		base.Init(attPower, armor, hp, mp, mpRegen, dodgeRate, attSpeed, speed, criticalRate, attRange, faceDir, charBoneAnim);
 		
 		gameObject.AddComponent<BuffEffectController>();
-		BuffEffectController buffEffectController = GetComponent<BuffEffectController>();
-		buffEffectController.Init(this);
+		GetComponent<BuffEffectController>().Init(this);
 		
 		CharBoneAnim.RegisterUserTriggerDelegate(OnHurtAnimEnd);
 		

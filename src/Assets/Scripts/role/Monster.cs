@@ -25,8 +25,7 @@ public class Monster : Character
         base.Init(attPower, armor, hp, mp, mpRegen, dodgeRate, attSpeed, speed, criticalRate, attRange, faceDir, charBoneAnim);
         
 		this.gameObject.AddComponent<BuffEffectController>();
-		BuffEffectController buffController = this.GetComponent<BuffEffectController>();
-		buffController.Init(this);
+		this.GetComponent<BuffEffectController>().Init(this);
 
         attackTarget = GlobalManager.playerScript;
 
@@ -56,8 +55,7 @@ public class Monster : Character
 
         if (triggerEvent.tag == "move_shake")
         {        
-            GameCameraController gameCameraControllerScript = GlobalManager.gameCameraControllerScript;
-            gameCameraControllerScript.Shake(0, 3, 0.15f, false);
+            GlobalManager.gameCameraControllerScript.Shake(0, 3, 0.15f, false);
 
             AudioManager.PlaySoundInGameObject("snd_BOSS_run", this.gameObject, 0, 0, false);
         }

@@ -16,8 +16,7 @@ public class Player : Character
         base.Init(attPower, armor, hp, mp, mpRegen, dodgeRate, attSpeed, speed, criticalRate, attRange, faceDir, charBoneAnim);
         
         this.gameObject.AddComponent<BuffEffectController>();
-        BuffEffectController buffController = this.GetComponent<BuffEffectController>();
-        buffController.Init(this);
+        this.GetComponent<BuffEffectController>().Init(this);
 		
         //Player的攻击需要根据攻击速度修改动画速度
         if (CharBoneAnim.animation["skill 04"] != null)
