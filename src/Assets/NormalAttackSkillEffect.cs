@@ -12,7 +12,7 @@ public class NormalAttackSkillEffect : SkillEffect
 
         string animName="prbAttackHitEffect";
 		string clipName="heroHitted";
-		Color CuckerColor=Color.white;
+		Color effectColor=Color.white;
 		if (caster is Monster)
 		{
 			switch (((Monster)caster).MonsterData.animName)
@@ -27,7 +27,7 @@ public class NormalAttackSkillEffect : SkillEffect
 				break;
 				case "LV6Remote":
 				clipName="LV1Remote";
-				CuckerColor=new Color(0.796f,0.596f,0.2f,1.0f);
+				effectColor=new Color(0.796f,0.596f,0.2f,1.0f);
 				break;
 				case "LV5Remote":
 				clipName="LV5Remote";
@@ -51,7 +51,7 @@ public class NormalAttackSkillEffect : SkillEffect
         
 
 		base.ClearHittedEffect();
-        base.AddHittedEffect(animName,clipName,CuckerColor);
+        base.AddHittedEffect(animName,clipName,effectColor);
         int OrbCode = ((Character)caster).OrbCode;
         if (!base.OnHit(caster, hitted))
         {
@@ -93,7 +93,7 @@ public class NormalAttackSkillEffect : SkillEffect
 		
 		if ((float)realDamage / hitted.MaxHp > Constant.breakHpPercent)
 		{
-			if (((Component)caster).tag == "Player")
+			if (caster.tag == "Player")
             {
 				hitted.BeKnock(hitted.OnSizeOf(caster), Constant.norHitX, Constant.norHitY);
             }			
