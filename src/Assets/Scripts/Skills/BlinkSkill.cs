@@ -19,9 +19,9 @@ public class BlinkSkill : Skill,RoleListener {
 		AudioManager.PlaySoundInGameObject("snd_Teleport",this.Caster.gameObject);
 		float dis = Mathf.Max(this.Caster.AttRange,400.0f);
 		if(GlobalManager.playerScript.OnSizeOf(Caster) == Size.Right)
-				((Component)this.Caster).transform.position += new Vector3(dis,0,0);
+				this.Caster.transform.position += new Vector3(dis,0,0);
 		else
-			((Component)this.Caster).transform.position += new Vector3(-1f*dis,0,0);
+			this.Caster.transform.position += new Vector3(-1f*dis,0,0);
 		return true;
 	}
 	#region RoleListener imp
