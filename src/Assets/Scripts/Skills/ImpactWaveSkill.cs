@@ -16,8 +16,8 @@ public class ImpactWaveSkill : AnimTriggerSkill {
 		
 		base.Init(caster, triggerAnim, triggerBone, triggerClip, mpCost, coldDown);
 		
-		ImpactWaveSkillEffect swee = new ImpactWaveSkillEffect();
-		SkillHittedEvent += swee.OnHit;
+		ImpactWaveSkillEffect impactWaveSkillEffect = new ImpactWaveSkillEffect();
+		SkillHittedEvent += impactWaveSkillEffect.OnHit;
 		
 	}
 	
