@@ -5,11 +5,11 @@ public class OrbExecutor
     public static bool orb_Monster(int orbCode, Role caster, Role hitted)
     {
         //怪的附魔概率上限10%
-        float random = 0.1f;
+        float chance = 0.1f;
         if (orbCode > 31) { return true; }
         if (orbCode >= 16)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				BuffFactory.AddBuffToRole<Weakness>(hitted, 3.0f, caster);
 			}
@@ -18,7 +18,7 @@ public class OrbExecutor
         }
         if (orbCode >= 8)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				hitted.BeKnock(hitted.OnSizeOf(caster), Constant.norHitX, Constant.norHitY);			
 			}
@@ -27,7 +27,7 @@ public class OrbExecutor
         }
         if (orbCode >= 4)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				BuffFactory.AddBuffToRole<Poison>(hitted, 5.0f, caster);
 			}
@@ -36,7 +36,7 @@ public class OrbExecutor
         }
         if (orbCode >= 2)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				BuffFactory.AddBuffToRole<Frozen>(hitted, 5.0f, caster);
 			}
@@ -45,7 +45,7 @@ public class OrbExecutor
         }
         if (orbCode >= 1)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				BuffFactory.AddBuffToRole<Dizzy>(hitted, 3.0f, caster);
 			}
@@ -58,11 +58,11 @@ public class OrbExecutor
     public static bool orb_Hero(int orbCode, Role caster, Role hitted)
     {
         //普攻附魔概率30%
-        float random = 0.3f;
+        float chance = 0.3f;
         if (orbCode > 31) { return true; }
         if (orbCode >= 16)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				BuffFactory.AddBuffToRole<Weakness>(hitted, 10.0f, caster);
 			}
@@ -71,7 +71,7 @@ public class OrbExecutor
         }
         if (orbCode >= 8)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				hitted.BeKnock(hitted.OnSizeOf(caster), Constant.norHitX, Constant.norHitY);
 			}
@@ -80,7 +80,7 @@ public class OrbExecutor
         }
         if (orbCode >= 4)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				BuffFactory.AddBuffToRole<Poison>(hitted, 10.0f, caster);
 			}
@@ -89,7 +89,7 @@ public class OrbExecutor
         }
         if (orbCode >= 2)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				BuffFactory.AddBuffToRole<Frozen>(hitted, 10.0f, caster);
 			}
@@ -99,7 +99,7 @@ public class OrbExecutor
         }
         if (orbCode >= 1)
         {
-			if (Random.value <= random)
+			if (Random.value <= chance)
 			{
 				BuffFactory.AddBuffToRole<Dizzy>(hitted, 3.0f, caster);
 			}
