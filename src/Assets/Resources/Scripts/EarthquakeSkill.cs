@@ -135,8 +135,7 @@ public class EarthquakeSkill : AnimTriggerSkill, LevelObject
             {
                 BoneAnimEffectEmitter.EmitEffect(transform.position, Caster.FaceDir, "prbHeroSkillEffect_03_lv5", "skill03", new Vector3(0, 220, -0.13f));
             }
-            GameCameraController gameCameraControllerScript = GlobalManager.gameCameraControllerScript;
-            gameCameraControllerScript.Shake(0, 12, 0.45f, false);
+            GlobalManager.gameCameraControllerScript.Shake(0, 12, 0.45f, false);
         }
 		
 		

@@ -37,8 +37,7 @@ public class ThunderClapSkill : AnimTriggerSkill
         if (triggerEvent.tag == "skill_effect")
         {
             BoneAnimEffectEmitter.EmitEffect(transform.position, Caster.FaceDir, "prbMonsterEffect", "bossskill_03_01", Vector3.zero);
-            GameCameraController gameCameraControllerScript = GlobalManager.gameCameraControllerScript;
-            gameCameraControllerScript.Shake(0, 15, 0.45f, false);
+            GlobalManager.gameCameraControllerScript.Shake(0, 15, 0.45f, false);
         }
     }
 

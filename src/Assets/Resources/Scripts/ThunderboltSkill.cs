@@ -43,8 +43,7 @@ public class ThunderboltSkill : AnimTriggerSkill
         }
         if (triggerEvent.tag == "after_collide")
         {
-            GameCameraController gameCameraControllerScript = GlobalManager.gameCameraControllerScript;
-            gameCameraControllerScript.Shake(0,5, 0.15f, true);
+            GlobalManager.gameCameraControllerScript.Shake(0,5, 0.15f, true);
         }
     }
 
