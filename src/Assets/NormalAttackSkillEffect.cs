@@ -60,9 +60,7 @@ public class NormalAttackSkillEffect : SkillEffect
 		
 		if (Random.value <=hitted.DodgeRate)
 		{				
-			Color color = Color.white;
-            Color textBg = Color.black;
-			BoneAnimEffectEmitter.EmitHitNumber(hitted.transform.position, "丢失",new Vector3(0f,200f,0f), 0.8f,color,textBg);
+			BoneAnimEffectEmitter.EmitHitNumber(hitted.transform.position, "丢失",new Vector3(0f,200f,0f), 0.8f,Color.white,Color.black);
 			return false;
 		}
 		
